@@ -1,0 +1,24 @@
+using UnityEngine;
+
+public class PlayerSpawnManager : MonoBehaviour {
+
+    public GameObject[] players;
+
+    private Transform spawnPositions;
+
+    void Awake() {
+
+        GameObject player = Instantiate(players[UserPrefs.playerID]);
+
+        SetPlayerPosition(player);
+
+    }
+
+    void SetPlayerPosition(GameObject player) {
+
+        player.transform.position        = spawnPositions.GetChild(UserPrefs.currentLevel).position;
+        player.transform.rotation        = spawnPositions.GetChild(UserPrefs.currentLevel).rotation;
+
+    }
+
+}

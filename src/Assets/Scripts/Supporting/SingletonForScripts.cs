@@ -1,0 +1,28 @@
+using UnityEngine;
+
+public class SingletonForScripts<T> : MonoBehaviour where T : Component {
+	public static T Instance
+	{
+		get
+		{
+			if (_instance == null)
+			{
+				_instance = FindObjectOfType (typeof(T)) as T;
+				if (_instance == null) {
+					_instance = new GameObject{ hideFlags = HideFlags.HideAndDontSave }.AddComponent (typeof(T)) as T;
+				}
+			}
+			return _instance;
+		}
+	}
+
+	private static T _instance;
+
+	public virtual void Awake()
+	{
+		if (_instance == null) {
+			_instance = this as T;
+		} else {
+		}
+	}
+}

@@ -1,0 +1,32 @@
+using UnityEngine;
+using UnityEngine.UI;
+
+public class Loading : MonoBehaviour
+{
+    private Image[] Images;
+    private Text[] Text;
+    private FadeInOut obj;
+
+    [SerializeField]
+    private Image AdsImage;
+
+    private void Awake()
+    {
+        if (Application.loadedLevel == 1 || Application.loadedLevel == 2)
+        {
+            obj = GameObject.FindWithTag("Referrer").GetComponent<FadeInOut>();
+            Images = GetComponentsInChildren<Image>();
+            Text = GetComponentsInChildren<Text>();
+            obj.CrossFade(Text, Images, 0f, 0f);
+            obj.CrossFade(Text, Images, 1f, 0.4f);
+        }
+        if(UserPrefs.isIgnoreAds)
+        {
+            AdsImage.enabled = false;
+        }
+        else
+        {
+            AdsImage.enabled = true;
+        }
+    }
+}

@@ -1,0 +1,18 @@
+using UnityEngine;
+
+public class LandAttack : StateMachineBehaviour
+{
+
+    override public void OnStateEnter(Animator animator, AnimatorStateInfo stateInfo, int layerIndex)
+    {
+        animator.SetBool("walk", false);
+        animator.SetBool("fly", false);
+        animator.SetBool("firebreath", false);
+        animator.SetBool("fly-glide", false);
+        animator.SetBool("idle", false);
+        animator.SetBool("takeoff", false);
+    }
+
+    
+
+}

@@ -1,0 +1,11 @@
+using UnityEngine;
+
+public class SwitchScene : MonoBehaviour
+{
+	void Start()
+	{
+		MenuManager.Instance.StartMenu();
+
+		SoundManager.Instance.setGameLevelSounds(GameManager.SoundState.MENUSOUND);
+	}	
+}

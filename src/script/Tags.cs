@@ -1,0 +1,62 @@
+using UnityEngine;
+
+public class Tags
+{
+    public const string joystick = "Joystick";
+    public const string referrer = "Referrer";
+    public const string mainCamera = "MainCamera";
+    public const string player = "Player";
+    public const string defaultPosition = "DefaultPosition";
+    public const string hud = "Hud";
+    public const string PlayerSelectionMenu = "PlayerSelectionMenu";
+    public const string levelThankYou = "LevelThankyou";
+    public const string levelSelectionMenu = "LevelSelectionMenu";
+    public const string jumpObstacle = "JumpObstacle";
+    public const string tutorial = "Tutorial";
+    public const string manager = "Manager";
+    public const string TweetField = "TweetField";
+    public const string tweetPopUp = "TweetPopup";
+    public const string lockedLevelSkip = "LockedLevelSkip";
+    public const string spawnPositions = "spawnPositions";
+    public const string DefaultPosition = "DefaultPosition";
+    public const string Untagged = "Untagged";
+    public const string AIHorses = "AIHorses";
+    public const string FinishLineEffect = "FinishLineEffect";
+    public const string WaterPatch = "Water";
+    public const string InnerWall = "InnerWall";
+    public const string OuterWall = "OuterWall";
+    public const string MapTriggers = "MapTriggers";
+    public const string Hurdle = "Hurdle";
+    public const string AdNotAvailable = "AdNotAvailable";
+    public const string TotalCoins = "TotalCoins";
+    public const string MainMenu = "MainMenu";
+    public const string LevelObjective = "LevelObjective";
+    public const string LevelOutOfCoins = "LevelOutOfCoins";
+    public const string LevelFail = "LevelFail";
+    public const string LevelComplete = "LevelComplete";
+    public const string InAppMessage = "InAppMessage";
+    public const string Archer = "Archer";
+    public const string Monster = "Monster";
+    public const string NormalHuman = "NormalHuman";
+    public const string AIDragon = "AIDragon";
+    public const string DragonPickUpTrigger = "DragonPickUpTrigger";
+    public const string Weapon = "Weapon";
+    public const string ground = "ground";
+    public const string mountain = "mountain";
+    public const string Walls = "Walls";
+    public const string House = "House";
+    public const string WoodenBox = "WoodenBox";
+    public const string FreeModeData = "FreeModeData";
+    public const string PurchaseConfirmation = "PurchaseConfirmation";
+    public const string AvoidTouch = "AvoidTouch";
+    public const string TargetIcon = "TargetIcon";
+    public const string PlayerHitCollider = "PlayerHitCollider";
+    public const string PlayerCenterPosition = "PlayerCenterPosition";
+    public const string CastleGround = "CastleGround";
+    public const string OutOfCoinsMenu = "OutOfCoinsMenu";
+    public const string socialManager = "SocialManager";
+    public const string rayTrigger = "RayTrigger";
+    public const string modeSelectionMenu = "ModeSelectionMenu";
+
+    public const string videoAd = "VideoAd";
+}
