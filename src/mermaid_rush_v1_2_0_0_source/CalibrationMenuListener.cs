@@ -20,6 +20,7 @@ public class CalibrationMenuListener : MonoBehaviour {
 		{
 			clicked = true;
 			GameObject.FindGameObjectWithTag ("Player").GetComponent<PlayerController> ().accelerometerRefrenceVal = Input.acceleration.x;
+			StartCoroutine (CountDown (1f));
 		}
 	}
 	IEnumerator CountDown(float delay)

@@ -140,7 +140,7 @@ public class PlayerSelectionListener : MonoBehaviour {
 			wolfHealth.GetComponent<Image>().sprite=references.GetSprite("disable");
 		}
 	}
-	private void UpdateCoins()
+	public void UpdateCoins()
 	{
 		coinsLabel.GetComponent<Text>().text=UserPrefs.totalCoins.ToString();
 	}

@@ -281,7 +281,7 @@ public class EventHandler : MonoBehaviour
     {
         isEventFired += 1;
 
-        if (UserPrefs.currentLevel == 1 && isEventFired == 1 && Variables.currentModeType == Variables.ModeType.AttackMode)
+        if (UserPrefs.currentLevel == 1 && isEventFired == 1 && Variables.currentModeType == Variables.ModeType.CAREERMODE)
         {
             SingeltonBase<GAManager>.Instance.LogDesignEvent("Tutorial:FireBreath");
             previewingLevels.fireBreathPopup.SetActive(false);

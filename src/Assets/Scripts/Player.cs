@@ -9,12 +9,12 @@ public class Player : MonoBehaviour
     protected CharacterController controller;
     protected GameObject playerObject;
     protected Transform playerTransform;
-    protected Rigidbody playerRigidbody;
-    protected PlayerAnimation playerAnimation;
+    public Rigidbody playerRigidbody;
+    public PlayerAnimation playerAnimation;
 
     private float moveSpeedForward;
     private float moveSpeedBackward;
-    private float turnSpeed = 65f;
+    public float turnSpeed = 65f;
     private Vector3 moveDirection;
     private Vector3 restrictedRotationY;
     private Vector3 eulerAngles;
@@ -38,6 +38,7 @@ public class Player : MonoBehaviour
         playerObject = gameObject;
         playerTransform = transform;
         controller = GetComponent<CharacterController>();
+        playerRigidbody = GetComponent<Rigidbody>();
         playerAnimation = new PlayerAnimation(GetComponent<Animator>());
     }
 

@@ -191,10 +191,9 @@ public class MenuManager : SingeltonBase<MenuManager> {
 			case GameManager.GameState.GAMEPLAY:
 				break;
 			case GameManager.GameState.PLAYERSELECTIONMENU:
-				PlayerChoiceHandler pch=GameObject.FindGameObjectWithTag ("PlayerSelectionMenu").GetComponent<PlayerChoiceHandler>();
-				pch.buyController.setBuyPanel();
-				pch.buyController.setTotalCoins ();
-				pch.buyController.setUpgradePanel ();
+				PlayerSelectionListener pch=GameObject.FindGameObjectWithTag ("PlayerSelectionMenu").GetComponentInChildren<PlayerSelectionListener>();
+				pch.SetStats (UserPrefs.playerID);
+				pch.UpdateCoins ();
 				break;
 			default:
 				break;

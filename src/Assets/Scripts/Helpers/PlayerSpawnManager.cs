@@ -7,6 +7,7 @@ public class PlayerSpawnManager : MonoBehaviour {
     private Transform spawnPositions;
 
     void Awake() {
+        spawnPositions = GameObject.FindWithTag(Tags.spawnPositions).transform;
 
         GameObject player = Instantiate(players[UserPrefs.playerID]);
 

@@ -221,7 +221,7 @@ public class LevelSelectionMenuListener : MonoBehaviour {
 	}
 
 
-    void setMissionType()
+    public static void setMissionType()
     {
         if (UserPrefs.currentLevel == 0)
         {

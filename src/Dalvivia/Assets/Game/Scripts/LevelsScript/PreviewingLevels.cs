@@ -285,14 +285,14 @@ public class PreviewingLevels : MonoBehaviour
         mainCamera.fieldOfView = originalFieldOfView;
         Destroy(blackImage, 0.5f);
 
-        if (UserPrefs.currentLevel == 0 && Variables.currentModeType == Variables.ModeType.STORYMODE)
+        if (UserPrefs.currentLevel == 0 && Variables.currentModeType == Variables.ModeType.CAREERMODE)
         {
             joystickBackground.enabled = false;
             joystickCursor.enabled = false;
             Joystick.GetComponent<EasyMobileJoystick>().enableJoyStick = false;
         }
 
-        if (UserPrefs.currentLevel == 2 && Variables.currentModeType == Variables.ModeType.STORYMODE)
+        if (UserPrefs.currentLevel == 2 && Variables.currentModeType == Variables.ModeType.CAREERMODE)
         {
             joystickBackground.enabled = false;
             joystickCursor.enabled = false;
@@ -308,7 +308,7 @@ public class PreviewingLevels : MonoBehaviour
             Joystick.GetComponent<EasyMobileJoystick>().enableJoyStick = true;
         }
 
-        if (Variables.currentModeType == Variables.ModeType.STORYMODE)
+        if (Variables.currentModeType == Variables.ModeType.CAREERMODE)
         {
             if (UserPrefs.currentLevel == 0)
             {

@@ -17,7 +17,7 @@ public class PlayerAI : MonoBehaviour
     public void PickUp()
     {
         GetComponent<TapControl>().enabled = false;
-        GetComponent<PlayerAttackController>().enabled = false;
+        GetComponent<AttackController>().enabled = false;
         GetComponent<DragonController>().enabled = false;
         rig.AI.IsActive = true;
         rig.AI.WorkingMemory.SetItem<GameObject>("Target", Obj.targetObject);

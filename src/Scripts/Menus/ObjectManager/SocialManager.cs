@@ -1,0 +1,15 @@
+using UnityEngine;
+
+// On the object tagged SocialManager: the Twitter login.
+public class SocialManager : MonoBehaviour {
+
+	public bool TwitterIsLogedIn ()
+	{
+		return Twitter.TwitterService.IsLoggedIn ();
+	}
+
+	public void TwitterLogin ()
+	{
+		Twitter.TwitterService.Login (null);
+	}
+}

@@ -1,0 +1,24 @@
+// Stand-in for small plug-ins: Standard Assets' CrossPlatformInputManager (reads Input's axes) and MotionBlur, and namespaces imported but unused.
+using UnityEngine;
+
+namespace UnityStandardAssets.CrossPlatformInput
+{
+	public static class CrossPlatformInputManager
+	{
+		public static float GetAxis (string name) { return Input.GetAxis (name); }
+		public static float GetAxisRaw (string name) { return Input.GetAxisRaw (name); }
+		public static bool GetButtonDown (string name) { return Input.GetButtonDown (name); }
+	}
+}
+
+// Image effect: no picture here, only its settings.
+public class MotionBlur : MonoBehaviour
+{
+	public float blurAmount = 0.8f;
+	public bool extraBlur;
+}
+
+namespace Pathfinding { class Marker { } }
+namespace Prime31 { class Marker { } }
+namespace Belreno { class Marker { } }
+namespace UI { class Marker { } }

@@ -1,0 +1,114 @@
+// Stand-in for Unity's Time, Debug, Application, Screen, Sprite and Texture: plain statics that log to Host.Log.
+using System;
+using System.Linq;
+
+namespace UnityEngine
+{
+	public static class Time
+	{
+		internal static float frameDelta;
+		public static float time { get; internal set; }
+		public static float fixedTime { get; internal set; }
+		public static float unscaledTime { get; internal set; }
+		public static float unscaledDeltaTime { get; internal set; }
+		public static float realtimeSinceStartup { get { return unscaledTime; } }
+		public static float timeSinceLevelLoad { get { return time - levelLoadTime; } }
+		internal static float levelLoadTime;
+		public static int frameCount { get; internal set; }
+		public static float deltaTime { get { return Engine.inFixed ? fixedDeltaTime : frameDelta; } }
+		public static float smoothDeltaTime { get { return deltaTime; } }
+		public static float timeScale = 1f;
+		public static float fixedDeltaTime = 0.02f;
+		public static float maximumDeltaTime = 0.3333f;
+		internal static void Reset () { frameDelta = time = fixedTime = unscaledTime = unscaledDeltaTime = levelLoadTime = 0; frameCount = 0; timeScale = 1; fixedDeltaTime = 0.02f; }
+	}
+
+	public static class Debug
+	{
+		public static void Log (object message) { Host.Log.Add (message == null ? "Null" : message.ToString ()); }
+		public static void Log (object message, Object context) { Log (message); }
+		public static void LogFormat (string format, params object[] args) { Log (string.Format (format, args)); }
+		public static void LogWarning (object message) { Host.Log.Add ("WARNING: " + message); }
+		public static void LogWarning (object message, Object context) { LogWarning (message); }
+		public static void LogError (object message) { Host.Log.Add ("ERROR: " + message); }
+		public static void LogError (object message, Object context) { LogError (message); }
+		public static void LogException (Exception e) { Engine.LogException (e); }
+		public static void DrawLine (Vector3 start, Vector3 end, Color color = default (Color), float duration = 0) { }
+		public static void DrawRay (Vector3 start, Vector3 dir, Color color = default (Color), float duration = 0) { }
+		public static void Break () { }
+	}
+
+	public enum RuntimePlatform { OSXEditor, OSXPlayer, WindowsPlayer, WindowsEditor = 7, IPhonePlayer = 8, Android = 11, LinuxPlayer = 13, LinuxEditor = 16 }
+	public enum ThreadPriority { Low, BelowNormal, Normal, High = 4 }
+
+	public static class Application
+	{
+		public static int loadedLevel { get; internal set; } = -1;
+		public static string loadedLevelName { get; internal set; } = "";
+		public static bool isLoadingLevel { get { return Engine.pendingLoad != null; } }
+		public static int levelCount { get { return Host.scenes.Count; } }
+		public static RuntimePlatform platform = RuntimePlatform.Android;
+		public static bool isMobilePlatform { get { return platform == RuntimePlatform.Android || platform == RuntimePlatform.IPhonePlayer; } }
+		public static bool isEditor { get { return false; } }
+		public static bool isPlaying { get { return true; } }
+		public static int targetFrameRate = -1;
+		public static ThreadPriority backgroundLoadingPriority = ThreadPriority.BelowNormal;
+		public static bool runInBackground;
+		public static string persistentDataPath { get { return AppContext.BaseDirectory; } }
+		public static string dataPath { get { return AppContext.BaseDirectory; } }
+		public static string version = "1.0";
+
+		public static void LoadLevel (int index) { LoadLevelAsync (index); }
+		public static void LoadLevel (string name) { LoadLevelAsync (name); }
+		public static AsyncOperation LoadLevelAsync (string name)
+		{
+			int index = Host.scenes.Where (s => s.Value.Key == name).Select (s => s.Key).DefaultIfEmpty (-1).First ();
+			if (index < 0) { Debug.LogError ("Level '" + name + "' couldn't be loaded because it has not been added to the build settings."); return new AsyncOperation { isDone = true }; }
+			return LoadLevelAsync (index);
+		}
+		public static AsyncOperation LoadLevelAsync (int index)
+		{
+			var op = new AsyncOperation ();
+			if (!Host.scenes.ContainsKey (index)) { Debug.LogError ("Level " + index + " couldn't be loaded because it has not been added to the build settings."); op.isDone = true; return op; }
+			Engine.pendingLoad = () => { Load (index); op.isDone = true; };
+			return op;
+		}
+
+		// Destroys every root not kept by DontDestroyOnLoad, then builds the registered scene.
+		internal static void Load (int index)
+		{
+			foreach (GameObject g in Engine.objects.ToArray ())
+				if (g.transform.parent == null && !g.keep) Engine.DestroyNow (g);
+			var scene = Host.scenes [index];
+			loadedLevel = index;
+			loadedLevelName = scene.Key;
+			Time.levelLoadTime = Time.time;
+			Engine.deferred++;
+			try { scene.Value (); } catch (Exception e) { Engine.LogException (e); } finally { Engine.deferred--; }
+			foreach (GameObject g in Engine.objects.ToArray ())
+				if (g.transform.parent == null) Engine.Sync (g);
+		}
+
+		public static void OpenURL (string url) { Host.Log.Add ("open url: " + url); }
+		public static void Quit () { Host.Log.Add ("quit"); Host.quit = true; PlayerPrefs.Save (); }
+	}
+
+	public enum ScreenOrientation { Unknown, Portrait, PortraitUpsideDown, LandscapeLeft, LandscapeRight, AutoRotation, Landscape = 3 }
+
+	public static class Screen
+	{
+		public static int width { get; internal set; } = 1280;
+		public static int height { get; internal set; } = 720;
+		public static float dpi { get { return 160; } }
+		public static ScreenOrientation orientation = ScreenOrientation.LandscapeLeft;
+		public static int sleepTimeout;
+	}
+
+	public class Texture : Object { public int width, height; }
+	public class Texture2D : Texture { public Texture2D (int width, int height) { this.width = width; this.height = height; } }
+	public class Sprite : Object
+	{
+		public Texture2D texture;
+		public Sprite (string name) { this.name = name; }
+	}
+}
