@@ -33,7 +33,7 @@ public class VideoAdConfirmation : MonoBehaviour
     public void Close()
     {
         Destroy(GameObject.FindWithTag("VideoAd"));
-        SingeltonBase<GameManager>.Instance.ChangeState(GameManager.SoundState.BUTTONCLICKSOUND, SingeltonBase<GameManager>.Instance.GetPreviousGameState());
+        SingeltonBase<GameManager>.Instance.ChangeState(GameManager.SoundState.BUTTONCLICKSOUND);
     }
 
     public void onBackBtnClick()

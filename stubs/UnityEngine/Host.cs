@@ -72,6 +72,7 @@ namespace UnityEngine
 		{
 			string[] w = line.Trim ().Split (new[] { ' ' }, StringSplitOptions.RemoveEmptyEntries);
 			Func<int, float> f = i => float.Parse (w [i], CultureInfo.InvariantCulture);
+			int level = Application.loads;
 			try {
 				switch (w.Length == 0 ? "show" : w [0].ToLowerInvariant ()) {
 				case "click": if (!Click (string.Join (" ", w.Skip (1)))) Log.Add ("no button " + string.Join (" ", w.Skip (1))); Frame (); break;
@@ -88,6 +89,7 @@ namespace UnityEngine
 			} catch (Exception e) when (e is FormatException || e is IndexOutOfRangeException || e is ArgumentException) {
 				Log.Add ("bad command: " + line);
 			}
+			if (level != Application.loads) Frame (); // a scene loaded at the end of the last frame: its Starts run, as before Unity draws it
 			var sb = new StringBuilder ();
 			foreach (string l in TakeLog ()) sb.AppendLine (l);
 			sb.Append (ScreenText ());
@@ -101,12 +103,13 @@ namespace UnityEngine
 			foreach (Canvas c in Live<Canvas> ().Where (c => c.enabled)) {
 				var group = c.GetComponent<CanvasGroup> ();
 				sb.AppendLine ("[" + c.name + "]" + (group != null && group.alpha < 0.01f ? " (transparent)" : ""));
-				foreach (GameObject g in c.gameObject.Tree (false).Skip (1)) {
+				foreach (GameObject g in c.gameObject.Tree (false)) {
 					Canvas owner = g.GetComponentInParent<Canvas> ();
 					if (owner != c) continue;
+					bool hidden = g.GetComponentsInParent<CanvasGroup> ().Any (cg => cg.gameObject != c.gameObject && cg.enabled && cg.alpha < 0.01f);
 					foreach (Component x in g.components) {
 						var gr = x as Graphic;
-						string faded = gr != null && (gr.Alpha * gr.color.a < 0.01f) ? " (faded)" : "";
+						string faded = gr != null && (hidden || gr.Alpha * gr.color.a < 0.01f) ? " (faded)" : "";
 						if (x is Button) sb.AppendLine ("  button " + g.name + (((Button)x).IsInteractable () ? "" : " (not interactable)"));
 						else if (x is Text && gr.enabled) sb.AppendLine ("  text " + g.name + ": " + ((Text)x).text.Replace ("\n", " / ") + faded);
 						else if (x is Image && gr.enabled && ((Image)x).fillSet && ((Image)x).fillAmount > 0) sb.AppendLine ("  fill " + g.name + ": " + ((Image)x).fillAmount.ToString ("0.##", CultureInfo.InvariantCulture) + faded);
@@ -117,9 +120,10 @@ namespace UnityEngine
 			return sb.ToString ();
 		}
 
-		// The loop: prints the start, then runs each typed command; ends at quit, Application.Quit or end of input.
+		// The loop: runs the first frame and prints it, then runs each typed command; ends at quit, Application.Quit or end of input.
 		public static void Run (TextReader input, TextWriter output)
 		{
+			Frame ();
 			output.Write (Command ("show"));
 			string line;
 			while (!quit && (line = input.ReadLine ()) != null) {

@@ -8,14 +8,15 @@ namespace UnityEngine
 	public static class PlayerPrefs
 	{
 		class Store { public Dictionary<string, int> ints { get; set; } = new (); public Dictionary<string, float> floats { get; set; } = new (); public Dictionary<string, string> strings { get; set; } = new (); }
-		static Store s = new Store ();
 		static string path = "playerprefs.json";
+		static Store s = Read ();
 
 		internal static void Load (string file)
 		{
 			path = file ?? "playerprefs.json";
-			s = File.Exists (path) ? JsonSerializer.Deserialize<Store> (File.ReadAllText (path)) ?? new Store () : new Store ();
+			s = Read ();
 		}
+		static Store Read () { return File.Exists (path) ? JsonSerializer.Deserialize<Store> (File.ReadAllText (path)) ?? new Store () : new Store (); }
 		public static void Save () { File.WriteAllText (path, JsonSerializer.Serialize (s)); }
 
 		public static int GetInt (string key, int defaultValue = 0) { return s.ints.TryGetValue (key, out int v) ? v : defaultValue; }

@@ -45,6 +45,7 @@ namespace UnityEngine
 	{
 		public static int loadedLevel { get; internal set; } = -1;
 		public static string loadedLevelName { get; internal set; } = "";
+		internal static int loads;
 		public static bool isLoadingLevel { get { return Engine.pendingLoad != null; } }
 		public static int levelCount { get { return Host.scenes.Count; } }
 		public static RuntimePlatform platform = RuntimePlatform.Android;
@@ -81,6 +82,7 @@ namespace UnityEngine
 				if (g.transform.parent == null && !g.keep) Engine.DestroyNow (g);
 			var scene = Host.scenes [index];
 			loadedLevel = index;
+			loads++;
 			loadedLevelName = scene.Key;
 			Time.levelLoadTime = Time.time;
 			Engine.deferred++;

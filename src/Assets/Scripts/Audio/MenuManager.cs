@@ -17,7 +17,6 @@ public class MenuManager : SingeltonBase<MenuManager> {
 	// Use this for initialization
 	void Start () {
 		GameManager.Instance.ChangeState (GameManager.GameState.MODESELECTIONMENU);
-		StartMenu ();
 	}
 
 	AsyncOperation async;
@@ -239,6 +238,7 @@ public class MenuManager : SingeltonBase<MenuManager> {
 			tweetPopUpView = GameObject.FindWithTag ("LevelSettings");
 			if (tweetPopUpView != null) {
 				Destroy (tweetPopUpView);
+				GameManager.Instance.ChangeState (GameManager.SoundState.BUTTONCLICKSOUND, GameManager.Instance.GetPreviousGameState ());
 			}
 			break;
 		case GameManager.GameState.OUTOFCOINS:

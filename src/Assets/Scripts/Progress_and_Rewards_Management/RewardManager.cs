@@ -36,6 +36,7 @@ public class RewardManager : SingletonForScripts<RewardManager> {
 			Destroy (GameObject.FindWithTag ("LockedLevelSkip"));
 		}
 		if (GameObject.FindWithTag ("MainMenu")) {
+			GameManager.Instance.ChangeState (GameManager.Instance.GetPreviousGameState ());
 			GameObject.FindWithTag ("MainMenu").GetComponent<LevelSelectionMenuListener> ().setLevelButtons ();
 		} else if (GameObject.FindWithTag ("LevelFail")) {
 			GameObject.FindWithTag ("LevelFail").GetComponent<LevelFailListener> ().NextLevel ();

@@ -97,14 +97,15 @@ public class LevelOutofCoinsListener : MonoBehaviour
         }
         else
         {
-            Destroy(GameObject.FindWithTag("LevelOutOfCoins"));
+            Destroy(gameObject);
+            Destroy(GameObject.FindWithTag("MainMenu"));
             SingeltonBase<GameManager>.Instance.ChangeState(GameManager.SoundState.BUTTONCLICKSOUND,GameManager.GameState.STORE);
         }
     }
 
     public void Close()
     {
-        Destroy(GameObject.FindWithTag("LevelOutOfCoins"));
+        Destroy(gameObject);
         SingeltonBase<GameManager>.Instance.ChangeState(GameManager.SoundState.BUTTONCLICKSOUND,SingeltonBase<GameManager>.Instance.GetPreviousGameState());
     }
 }

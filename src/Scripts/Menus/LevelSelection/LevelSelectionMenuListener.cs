@@ -116,7 +116,7 @@ public class LevelSelectionMenuListener : MonoBehaviour {
 	{
 		SingeltonBase<GAManager>.Instance.LogDesignEvent("Levels:CoinsStore");  
 
-        Destroy(GameObject.FindGameObjectWithTag("LevelSelectionMenu"));
+        Destroy(GameObject.FindGameObjectWithTag("MainMenu"));
 		
 		SingeltonBase<GameManager>.Instance.ChangeState(GameManager.SoundState.BUTTONCLICKSOUND, GameManager.GameState.STORE);
 		
