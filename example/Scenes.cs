@@ -150,7 +150,7 @@ public static class Scenes
 		}
 		foreach (string s in new[] { "FlyAttack", "landDeath", "flyingDeath", "fallToGround", "LevelCompletionBreath" })
 			animator.AddState (s);
-		animator.AddEvent ("FlyAttack", "ThrowHuman");
+		animator.AddState ("FlyAttack", new FlyAttackClip ());
 		var tap = dragon.AddComponent<TapControl> ();
 		tap.dragonAnimationController = animation;
 		tap.dragonController = control;
@@ -165,7 +165,7 @@ public static class Scenes
 		GameObject aim = Go ("AimReticle", dragon);
 		typeof (AimReticleController).GetField ("isChild", BindingFlags.NonPublic | BindingFlags.Instance).SetValue (aim.AddComponent<AimReticleController> (), true);
 		Go ("Reticle", aim).AddComponent<MeshRenderer> ();
-		GameObject breath = Go ("LandBreath", dragon);
+		GameObject breath = Go ("LandBreath", dragon, layer: 2);	// part of the dragon: world taps pass through it
 		breath.AddComponent<ParticleSystem> ().playOnAwake = false;
 		breath.AddComponent<LandBreathController> ();
 		Box (breath, new Vector3 (4, 3, 10)).center = new Vector3 (0, 0, 7);
@@ -256,6 +256,12 @@ public static class Scenes
 		g.AddComponent<Image> ();
 		Label (g, "Text", text);
 		return g;
+	}
+
+	// Stands in for the fly attack clip, whose ThrowHuman event comes once the dragon has closed in on the human.
+	class FlyAttackClip : StateMachineBehaviour
+	{
+		public override void OnStateEnter (Animator a, AnimatorStateInfo s, int l) { a.GetComponent<DragonController> ().Invoke ("ThrowHuman", 0.6f); }
 	}
 
 	// Stands in for the breath clips' curves, which play the land breath particles while a breath state runs.

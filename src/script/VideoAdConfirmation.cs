@@ -47,6 +47,7 @@ public class VideoAdConfirmation : MonoBehaviour
     {
         SingeltonBase<GAManager>.Instance.LogDesignEvent("Levels:CoinsStore");
         Destroy(GameObject.FindGameObjectWithTag("VideoAd"));
+        Destroy(GameObject.FindWithTag(MenuManager.Instance.MenusArray[MenuManager.Instance.currentMenu].name));
         SingeltonBase<GameManager>.Instance.ChangeState(GameManager.SoundState.BUTTONCLICKSOUND, GameManager.GameState.STORE);
     }
 

@@ -58,12 +58,13 @@ namespace UnityEngine
 			Input.PointerDone ();
 		}
 
-		// A drag: down at the start, moved over 10 frames, up at the end.
-		public static void Drag (float x, float y, float x2, float y2)
+		// A drag: down at the start, moved over 10 frames, held there for hold seconds, up at the end.
+		public static void Drag (float x, float y, float x2, float y2, float hold = 0)
 		{
 			Vector2 a = new Vector2 (x, y), b = new Vector2 (x2, y2);
 			Input.Pointer (a, TouchPhase.Began); Frame ();
 			for (int i = 1; i <= 10; i++) { Input.Pointer (Vector2.Lerp (a, b, i / 10f), TouchPhase.Moved); Frame (); }
+			for (float t = 0; t < hold - 1e-4f; t += FrameTime) { Input.Pointer (b, TouchPhase.Stationary); Frame (); }
 			Input.Pointer (b, TouchPhase.Ended); Frame ();
 			Input.PointerDone ();
 		}
@@ -78,13 +79,13 @@ namespace UnityEngine
 				case "click": if (!Click (string.Join (" ", w.Skip (1)))) Log.Add ("no button " + string.Join (" ", w.Skip (1))); Frame (); break;
 				case "key": Input.SetKeyDown ((KeyCode)Enum.Parse (typeof (KeyCode), w [1], true)); Frame (); break;
 				case "tap": Tap (f (1), f (2)); break;
-				case "drag": Drag (f (1), f (2), f (3), f (4)); break;
+				case "drag": Drag (f (1), f (2), f (3), f (4), w.Length > 5 ? f (5) : 0); break;
 				case "axis": Input.SetAxis (w [1], f (2)); Frame (); break;
 				case "tilt": Input.SetAcceleration (new Vector3 (f (1), Input.acceleration.y, Input.acceleration.z)); Frame (); break;
 				case "wait": Wait (f (1)); break;
 				case "show": break;
 				case "quit": quit = true; PlayerPrefs.Save (); break;
-				default: Log.Add ("commands: click NAME, key K, tap X Y, drag X Y X2 Y2, axis NAME V, tilt X, wait SECONDS, show, quit"); break;
+				default: Log.Add ("commands: click NAME, key K, tap X Y, drag X Y X2 Y2 [HOLD], axis NAME V, tilt X, wait SECONDS, show, quit"); break;
 				}
 			} catch (Exception e) when (e is FormatException || e is IndexOutOfRangeException || e is ArgumentException) {
 				Log.Add ("bad command: " + line);

@@ -85,12 +85,12 @@ namespace UnityEngine
 		public void WakeUp () { }
 		public bool IsSleeping () { return false; }
 
-		// Rotational inertia per axis: a solid of the attached colliders' size (1 for a body with none).
+		// Rotational inertia per axis: a solid of the attached solid colliders' size (1 for a body with none); triggers add none, as in Unity.
 		float Inertia ()
 		{
 			float e = 0;
 			foreach (Collider c in GetComponentsInChildren<Collider> ())
-				if (c.attachedRigidbody == this) e = Math.Max (e, c.bounds.extents.sqrMagnitude);
+				if (c.attachedRigidbody == this && !c.isTrigger) e = Math.Max (e, c.bounds.extents.sqrMagnitude);
 			return mass * (e > 0 ? Math.Max (0.01f, e * 2 / 9) : 1);
 		}
 

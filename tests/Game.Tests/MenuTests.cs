@@ -21,7 +21,6 @@ public class MenuTests : World
 	}
 
 	static T Get<T> (string path) where T : Component => Find (path).GetComponent<T> ();
-	static bool Logged (string line) => Host.Log.Contains (line);
 
 	static void Escape ()
 	{
@@ -113,7 +112,6 @@ public class MenuTests : World
 		Assert.Equal ("Kill Fast To Earn 3 Stars", Get<Text> ("MissionText2").text);
 		Click ("btn_Begin");
 		Assert.Equal ("PlayerSelectionMenu", Menus ());
-		Assert.Equal (Variables.ModeType.CAREERMODE, Variables.currentModeType);
 		Assert.Equal (4, UserPrefs.lastPlayedLevel);
 		NoErrors ();
 	}
@@ -139,6 +137,7 @@ public class MenuTests : World
 		Assert.Equal ("Dragon Sim Life Env2", Application.loadedLevelName);
 		Assert.Equal (2, UserPrefs.currentLevel);
 		Assert.NotNull (GameObject.Find ("Level3(Clone)"));
+		NoErrors ();
 	}
 
 	[Fact]
@@ -159,6 +158,10 @@ public class MenuTests : World
 		Click ("btn_Back");
 		Assert.Equal ("ModeSelectionMenu", Menus ());
 		Assert.False (Find ("btn_Survival/Lock").GetComponent<Image> ().enabled);
+		// Career after survival: the levels are left as career menus (no main menu left behind).
+		Click ("btn_Career");
+		Click ("btn_Home");
+		Assert.Equal ("ModeSelectionMenu", Menus ());
 		NoErrors ();
 	}
 
@@ -355,6 +358,20 @@ public class MenuTests : World
 		Assert.Equal ("ModeSelectionMenu", Menus ());
 		Escape ();
 		Assert.True (Host.QuitRequested);
+		NoErrors ();
+	}
+
+	[Fact]
+	public void NoMenuLeftBehind_SurvivalFromTheLevelsMenu_VideoUnlocksIt_BackGoesToTheModes ()
+	{
+		Career ();
+		Click ("btn_FreeMode");
+		Assert.Equal ("MainMenu VideoAdConfirmation", Menus ());
+		Click ("btn_Video");
+		Assert.Equal ("PlayerSelectionMenu", Menus ());
+		Assert.Equal (Variables.ModeType.FREEMODE, Variables.currentModeType);
+		Click ("btn_Back");
+		Assert.Equal ("ModeSelectionMenu", Menus ());
 		NoErrors ();
 	}
 

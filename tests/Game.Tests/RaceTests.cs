@@ -205,6 +205,15 @@ public class RaceTests : World
 		Move ("AIHorse", Horse.transform.position + new Vector3 (-0.9f, 0, 0));
 		Host.Wait (0.1f);
 		Assert.Equal (speed - 0.75f, Controller.translateSpeed);
+		// The race's pause menu: the prefab with its tilt-sensitivity bar.
+		var pause = (GameObject)Resources.Load ("uGUIMenus/PauseMenu");
+		Scrollbar bar = Go ("TiltSensitivity", pause).AddComponent<Scrollbar> ();
+		bar.onValueChanged.AddPersistentCall (pause.GetComponent<LevelExitListener> (), "TiltSensitivityChanged");
+		bar = UnityEngine.Object.Instantiate (pause).GetComponentInChildren<Scrollbar> ();
+		Host.Frame ();
+		bar.value = 0.4f;
+		Assert.Equal (0.4f, Controller.turnSpeed);
+		Assert.Equal (0f, Time.timeScale);
 		NoErrors ();
 	}
 

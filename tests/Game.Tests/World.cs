@@ -19,6 +19,7 @@ public abstract class World : IDisposable
 		Variables.currentModeType = Variables.ModeType.CAREERMODE;
 		PreviewingLevels.isPreviewRunning = false;
 		Billing.BillingService.answersPaid = false;
+		typeof(Twitter.TwitterService).GetField ("loggedIn", BindingFlags.NonPublic | BindingFlags.Static).SetValue (null, false);
 		Scenes.Register ();
 	}
 

@@ -101,6 +101,7 @@ public class MenuManager : SingeltonBase<MenuManager> {
 
 		if (Variables.currentModeType.Equals (Variables.ModeType.FREEMODE) && GameManager.Instance.GetCurrentGameState ().Equals (GameManager.GameState.PLAYERSELECTIONMENU)) {
 			Destroy (GameObject.FindWithTag (MenusArray [currentMenu - 2].name), 1);
+			Destroy (GameObject.FindWithTag (MenusArray [currentMenu - 1].name), 1);
 		} else {
 			Destroy (GameObject.FindWithTag (MenusArray [currentMenu - 1].name), 1);
 		}

@@ -58,7 +58,7 @@ public class LevelExitListener : MonoBehaviour
     // Use this for initialization
     void Start()
     {
-		GameObject.FindWithTag("Player").GetComponent<DragonController>().enabled = false;
+		GameObject.FindWithTag("Player").GetComponent<DragonController>()?.enabled = false;
         if (ObjectiveText != null && Variables.currentModeType == Variables.ModeType.CAREERMODE)
         {
             ObjectiveText.text = "" + Constants.Hurdles_per_Level[UserPrefs.currentLevel];

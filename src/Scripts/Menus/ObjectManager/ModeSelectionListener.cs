@@ -58,7 +58,7 @@ public class ModeSelectionListener : MonoBehaviour {
     {
         HideUI();
         SingeltonBase<GAManager>.Instance.LogDesignEvent("MainMenu:Play");
-
+        Variables.currentModeType = Variables.ModeType.CAREERMODE;
         SingeltonBase<GameManager>.Instance.ChangeState(GameManager.GameState.MAINMENU);
         SingeltonBase<MenuManager>.Instance.SwitchNextMenu();
 
