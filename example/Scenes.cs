@@ -151,6 +151,9 @@ public static class Scenes
 		foreach (string s in new[] { "FlyAttack", "landDeath", "flyingDeath", "fallToGround", "LevelCompletionBreath" })
 			animator.AddState (s);
 		animator.AddState ("FlyAttack", new FlyAttackClip ());
+		animator.SetExits ("landDeath");	// the death clips end the dragon's animation: only a flying death falls to the ground
+		animator.SetExits ("flyingDeath", "fallToGround");
+		animator.SetExits ("fallToGround");
 		var tap = dragon.AddComponent<TapControl> ();
 		tap.dragonAnimationController = animation;
 		tap.dragonController = control;

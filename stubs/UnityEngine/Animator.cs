@@ -1,5 +1,5 @@
 // Stand-in for Unity's Animator, StateMachineBehaviour and legacy Animation: parameters and named states, no clips.
-// Builders give an Animator its states: AddState(name, behaviours) and AddEvent(state, method).
+// Builders give an Animator its states: AddState(name, behaviours), AddEvent(state, method) and SetExits(state, states it leaves for).
 using System;
 using System.Collections.Generic;
 using System.Linq;
@@ -36,7 +36,7 @@ namespace UnityEngine
 
 	public class Animator : Behaviour
 	{
-		internal class State { public string name; public List<StateMachineBehaviour> behaviours = new List<StateMachineBehaviour> (); public List<string> events = new List<string> (); }
+		internal class State { public string name; public List<StateMachineBehaviour> behaviours = new List<StateMachineBehaviour> (); public List<string> events = new List<string> (); public string[] exits; }
 
 		public override bool enabled { get { return base.enabled; } set { base.enabled = value; if (value) Resume (); } }
 		public float speed = 1;
@@ -57,6 +57,12 @@ namespace UnityEngine
 		{
 			AddState (stateName);
 			Find (stateName).events.Add (methodName);
+		}
+		// The only states that one leaves for, as its transitions in Unity's controller (none: it stays); by default any.
+		public void SetExits (string stateName, params string[] exits)
+		{
+			AddState (stateName);
+			Find (stateName).exits = exits;
 		}
 		State Find (string name) { return states.FirstOrDefault (s => s.name == name); }
 		public string currentStateName { get { return current != null ? current.name : null; } }
@@ -102,6 +108,7 @@ namespace UnityEngine
 		{
 			State s = Find (name);
 			if (s == null || !isActiveAndEnabled || s == current && !replay) return false;
+			if (!replay && current != null && current.exits != null && Array.IndexOf (current.exits, name) < 0) return false;
 			State old = current;
 			if (old != null) foreach (var b in old.behaviours.ToArray ()) Call (() => b.OnStateExit (this, Info (old), 0));
 			current = s; stateTime = 0;
@@ -131,7 +138,7 @@ namespace UnityEngine
 		protected internal override void OnCloned (Func<Object, Object> remap)
 		{
 			parameters = new Dictionary<string, object> (parameters);
-			var map = states.ToDictionary (s => s, s => new State { name = s.name, behaviours = s.behaviours.Select (b => b.Copy ()).ToList (), events = new List<string> (s.events) });
+			var map = states.ToDictionary (s => s, s => new State { name = s.name, behaviours = s.behaviours.Select (b => b.Copy ()).ToList (), events = new List<string> (s.events), exits = s.exits });
 			states = states.Select (s => map [s]).ToList ();
 			current = current != null ? map [current] : null;
 		}
