@@ -3,5 +3,6 @@ using System;
 using UnityEngine;
 
 Scenes.Register ();
+Host.Status = () => "state: " + GameManager.Instance.GetCurrentGameState ();
 Host.LoadScene (0);
 Host.Run (Console.In, Console.Out);

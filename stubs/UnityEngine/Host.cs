@@ -13,6 +13,7 @@ namespace UnityEngine
 	{
 		public static List<string> Log = new List<string> ();
 		public static float FrameTime = 1f / 30f;
+		public static Func<string> Status; // the game's own status line under the screen, set by the host program
 		internal static Dictionary<int, KeyValuePair<string, Action>> scenes = new Dictionary<int, KeyValuePair<string, Action>> ();
 		internal static bool quit;
 		public static bool QuitRequested { get { return quit; } }
@@ -118,6 +119,7 @@ namespace UnityEngine
 					}
 				}
 			}
+			if (Status != null) sb.AppendLine (Status ());
 			return sb.ToString ();
 		}
 

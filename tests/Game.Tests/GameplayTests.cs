@@ -55,8 +55,8 @@ public class GameplayTests : World
 		Assert.NotNull (GameObject.Find ("Level4(Clone)"));
 		Transform target = GameObject.Find ("Level4(Clone)").transform.GetChild (0), cam = Camera.main.transform;
 		Assert.True (Vector3.Angle (cam.forward, target.position - cam.position) < 1, "the camera does not look at the target");
-		string line = Constants.LEVEL_DESCRIPTION [3], typed = Screen ().Split ('\n').First (l => l.Contains ("DescriptionText")).Trim ();
-		Assert.True (typed.Length < "text DescriptionText: ".Length + line.Length && line.StartsWith (typed.Substring ("text DescriptionText: ".Length)), typed);
+		string line = Constants.LEVEL_DESCRIPTION [3], typed = GameObject.Find ("DescriptionText").GetComponent<Text> ().text;
+		Assert.True (typed.Length > 0 && typed.Length < line.Length && line.StartsWith (typed), "not typing: " + typed);
 		Assert.Contains ("fill PlayerHealth: 1 (faded)", Screen ());
 		Assert.False (Dragon.GetComponent<TapControl> ().enabled);
 		Assert.All (Object.FindObjectsOfType<PlayerDetection> (), d => Assert.Equal (0, d.GetComponent<SphereCollider> ().radius));
@@ -81,7 +81,7 @@ public class GameplayTests : World
 	{
 		Play.Preview (0, survival: true);
 		Assert.NotNull (GameObject.Find ("FreeModeData(Clone)"));
-		Host.Wait (3);
+		Host.Wait (Constants.LEVEL_DESCRIPTION [18].Length * Host.FrameTime + 0.5f);
 		Assert.Contains ("text DescriptionText: " + Constants.LEVEL_DESCRIPTION [18], Screen ());
 		Play.Skip ();
 		Assert.True (Dragon.GetComponent<TapControl> ().enabled);
