@@ -6,16 +6,12 @@ namespace UnityStandardAssets.CrossPlatformInput
 	public static class CrossPlatformInputManager
 	{
 		public static float GetAxis (string name) { return Input.GetAxis (name); }
-		public static float GetAxisRaw (string name) { return Input.GetAxisRaw (name); }
-		public static bool GetButtonDown (string name) { return Input.GetButtonDown (name); }
 	}
 }
 
 // Image effect: no picture here, only its settings.
 public class MotionBlur : MonoBehaviour
 {
-	public float blurAmount = 0.8f;
-	public bool extraBlur;
 }
 
 namespace Pathfinding { class Marker { } }

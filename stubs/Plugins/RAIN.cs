@@ -52,8 +52,6 @@ namespace RAIN.Memory
 		internal Dictionary<string, object> items = new Dictionary<string, object> ();
 		public void SetItem<T> (string name, T value) { items [name] = value; }
 		public T GetItem<T> (string name) { object v; return items.TryGetValue (name, out v) && v is T ? (T)v : default (T); }
-		public bool ItemExists (string name) { return items.ContainsKey (name); }
-		public void RemoveItem (string name) { items.Remove (name); }
 		internal BasicMemory Copy () { return new BasicMemory { items = new Dictionary<string, object> (items) }; }
 	}
 }

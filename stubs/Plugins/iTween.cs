@@ -38,7 +38,6 @@ public class iTween : MonoBehaviour
 		t.from = Vec (args, "position", here); t.to = here;
 		target.transform.position = t.from;
 	}
-	public static void MoveFrom (GameObject target, Vector3 position, float time) { MoveFrom (target, Hash ("position", position, "time", time)); }
 	public static void RotateBy (GameObject target, Hashtable args) { Launch (target, "rotate", args).amount = Vec (args, "amount", Vector3.zero) * 360; }
 	public static void RotateBy (GameObject target, Vector3 amount, float time) { RotateBy (target, Hash ("amount", amount, "time", time)); }
 	public static void ShakeScale (GameObject target, Hashtable args)
@@ -46,14 +45,12 @@ public class iTween : MonoBehaviour
 		iTween t = Launch (target, "shake", args);
 		t.from = target.transform.localScale; t.amount = Vec (args, "amount", Vector3.zero);
 	}
-	public static void ShakeScale (GameObject target, Vector3 amount, float time) { ShakeScale (target, Hash ("amount", amount, "time", time)); }
 	public static void PunchScale (GameObject target, Hashtable args)
 	{
 		iTween t = Launch (target, "punch", args);
 		t.from = target.transform.localScale; t.amount = Vec (args, "amount", Vector3.zero);
 	}
 	public static void PunchScale (GameObject target, Vector3 amount, float time) { PunchScale (target, Hash ("amount", amount, "time", time)); }
-	public static void Stop (GameObject target) { foreach (iTween t in target.GetComponents<iTween> ()) { t.Finish (); Destroy (t); } }
 
 	void Update ()
 	{
@@ -63,7 +60,6 @@ public class iTween : MonoBehaviour
 		Apply (k);
 		if (k >= 1) Destroy (this);
 	}
-	void Finish () { Apply (1); }
 
 	void Apply (float k)
 	{

@@ -52,6 +52,5 @@ namespace Twitter
 			Host.Log.Add ("twitter: logged in");
 			if (done != null) done (true);
 		}
-		public static void Tweet (string text) { Host.Log.Add ("twitter: tweet " + text); }
 	}
 }

@@ -48,8 +48,6 @@ namespace UnityEngine.Events
 		{
 			persistentCalls.Add (new PersistentCall { target = target, methodName = methodName, argument = argument, hasArgument = hasArgument });
 		}
-		public int GetPersistentEventCount () { return persistentCalls.Count; }
-		public void RemoveAllListeners () { listeners.Clear (); }
 		protected void Fire (params object[] args)
 		{
 			foreach (PersistentCall c in persistentCalls.ToArray ()) c.Invoke (args);
@@ -62,7 +60,6 @@ namespace UnityEngine.Events
 	public class UnityEvent : UnityEventBase
 	{
 		public void AddListener (UnityAction call) { listeners.Add (call); }
-		public void RemoveListener (UnityAction call) { listeners.Remove (call); }
 		public void Invoke () { Fire (); }
 	}
 
@@ -70,14 +67,11 @@ namespace UnityEngine.Events
 	public class UnityEvent<T0> : UnityEventBase
 	{
 		public void AddListener (UnityAction<T0> call) { listeners.Add (call); }
-		public void RemoveListener (UnityAction<T0> call) { listeners.Remove (call); }
 		public void Invoke (T0 arg0) { Fire (arg0); }
 	}
 }
 
 namespace UnityEngine.EventSystems
 {
-	public class EventSystem : MonoBehaviour { public static EventSystem current; }
 	public class BaseEventData { }
-	public class PointerEventData : BaseEventData { public Vector2 position, delta; }
 }

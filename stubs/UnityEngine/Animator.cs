@@ -8,7 +8,6 @@ namespace UnityEngine
 {
 	public class ScriptableObject : Object
 	{
-		public static T CreateInstance<T> () where T : ScriptableObject, new() { return new T (); }
 	}
 
 	public class StateMachineBehaviour : ScriptableObject
@@ -23,16 +22,9 @@ namespace UnityEngine
 	{
 		internal string name;
 		public float normalizedTime, length, speed;
-		public int shortNameHash { get { return Animator.StringToHash (name ?? ""); } }
-		public int fullPathHash { get { return Animator.StringToHash ("Base Layer." + name); } }
-		public int nameHash { get { return fullPathHash; } }
-		public bool loop { get { return true; } }
-		public bool IsName (string n) { return n == name || n == "Base Layer." + name; }
-		public bool IsTag (string tag) { return false; }
 	}
 
 	public class RuntimeAnimatorController : Object { }
-	public class AnimationClip : Object { public float length = 1; }
 
 	public class Animator : Behaviour
 	{
@@ -40,7 +32,6 @@ namespace UnityEngine
 
 		public override bool enabled { get { return base.enabled; } set { base.enabled = value; if (value) Resume (); } }
 		public float speed = 1;
-		public bool applyRootMotion;
 		public RuntimeAnimatorController runtimeAnimatorController;
 		internal Dictionary<string, object> parameters = new Dictionary<string, object> ();
 		internal List<State> states = new List<State> ();
@@ -70,10 +61,7 @@ namespace UnityEngine
 		T Get<T> (string name) { object v; return parameters.TryGetValue (name, out v) && v is T ? (T)v : default (T); }
 		public bool GetBool (string name) { return Get<bool> (name); }
 		public float GetFloat (string name) { return Get<float> (name); }
-		public int GetInteger (string name) { return Get<int> (name); }
 		public void SetFloat (string name, float value) { parameters [name] = value; }
-		public void SetFloat (string name, float value, float dampTime, float deltaTime) { parameters [name] = value; }
-		public void SetInteger (string name, int value) { parameters [name] = value; }
 		public void SetBool (string name, bool value)
 		{
 			parameters [name] = value;
@@ -84,22 +72,9 @@ namespace UnityEngine
 			parameters [name] = true;
 			if (Enter (name)) parameters [name] = false;
 		}
-		public void ResetTrigger (string name) { parameters [name] = false; }
-		public bool IsParameterControlledByCurve (string name) { return false; }
 
-		public void Play (string stateName, int layer = -1, float normalizedTime = 0) { Enter (stateName, true); }
-		public void Play (int stateNameHash, int layer = -1, float normalizedTime = 0)
-		{
-			State s = states.FirstOrDefault (x => StringToHash (x.name) == stateNameHash);
-			if (s != null) Enter (s.name, true);
-		}
-		public void CrossFade (string stateName, float transitionDuration, int layer = -1) { Enter (stateName, true); }
 		public bool HasState (int layerIndex, int stateID) { return layerIndex == 0 && states.Any (s => StringToHash (s.name) == stateID || StringToHash ("Base Layer." + s.name) == stateID); }
 		public int GetLayerIndex (string layerName) { return layerName == "Base Layer" ? 0 : -1; }
-		public int layerCount { get { return 1; } }
-		public AnimatorStateInfo GetCurrentAnimatorStateInfo (int layerIndex) { return Info (current); }
-		public bool IsInTransition (int layerIndex) { return false; }
-		public void Rebind () { current = null; }
 
 		AnimatorStateInfo Info (State s) { return new AnimatorStateInfo { name = s != null ? s.name : "", normalizedTime = stateTime, length = 1, speed = speed }; }
 
@@ -152,19 +127,5 @@ namespace UnityEngine
 			}
 			return (int)~crc;
 		}
-	}
-
-	// Legacy Animation: remembers what it was told to play.
-	public class Animation : Behaviour
-	{
-		public AnimationClip clip;
-		public bool playAutomatically = true;
-		string playing;
-		public bool isPlaying { get { return playing != null; } }
-		public bool IsPlaying (string name) { return playing == name; }
-		public bool Play () { playing = clip != null ? clip.name : ""; return true; }
-		public bool Play (string name) { playing = name; return true; }
-		public void CrossFade (string name) { playing = name; }
-		public void Stop () { playing = null; }
 	}
 }

@@ -5,11 +5,8 @@ namespace UnityEngine
 {
 	public class Camera : Behaviour
 	{
-		public float fieldOfView = 60, nearClipPlane = 0.3f, farClipPlane = 1000, depth, orthographicSize = 5;
+		public float fieldOfView = 60, nearClipPlane = 0.3f, farClipPlane = 1000, orthographicSize = 5;
 		public bool orthographic;
-		public int cullingMask = -1;
-		public Color backgroundColor;
-		public Rect rect = new Rect (0, 0, 1, 1);
 
 		public static Camera main {
 			get {
@@ -20,9 +17,6 @@ namespace UnityEngine
 				return null;
 			}
 		}
-		public static Camera[] allCameras { get { return Array.FindAll (FindObjectsOfType<Camera> (), c => c.enabled); } }
-		public int pixelWidth { get { return Screen.width; } }
-		public int pixelHeight { get { return Screen.height; } }
 		public float aspect { get { return Screen.height > 0 ? (float)Screen.width / Screen.height : 1; } }
 		float TanHalf { get { return (float)Math.Tan (fieldOfView * 0.5f * Mathf.Deg2Rad); } }
 

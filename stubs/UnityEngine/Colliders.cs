@@ -49,9 +49,6 @@ namespace UnityEngine
 		public bool isTrigger;
 		public Rigidbody attachedRigidbody { get { return GetComponentInParent<Rigidbody> (); } }
 		public Bounds bounds { get { return GetShape ().Bounds (); } }
-		public Vector3 ClosestPoint (Vector3 p) { return GetShape ().Closest (p); }
-		public Vector3 ClosestPointOnBounds (Vector3 p) { return bounds.ClosestPoint (p); }
-		public bool Raycast (Ray ray, out RaycastHit hit, float maxDistance) { return Physics.RayHit (this, ray, maxDistance, out hit); }
 
 		internal virtual Shape GetShape () { return Sphere (Vector3.zero, 0.5f); }
 		internal float MaxScale { get { Vector3 s = transform.lossyScale; return Math.Max (Math.Abs (s.x), Math.Max (Math.Abs (s.y), Math.Abs (s.z))); } }
@@ -97,20 +94,12 @@ namespace UnityEngine
 		internal override Shape GetShape () { return Capsule (center, radius, height, direction); }
 	}
 
-	// No meshes here: a mesh collider is a box of the given size.
-	public class MeshCollider : Collider
-	{
-		public Vector3 center, size = Vector3.one;
-		public bool convex;
-		internal override Shape GetShape () { return Box (center, size); }
-	}
-
 	[Flags] public enum CollisionFlags { None = 0, Sides = 1, Above = 2, Below = 4 }
 
 	public class CharacterController : Collider
 	{
 		public Vector3 center;
-		public float radius = 0.5f, height = 2, slopeLimit = 45, stepOffset = 0.3f, skinWidth = 0.08f;
+		public float radius = 0.5f, height = 2;
 		public bool isGrounded;
 		public Vector3 velocity;
 		public CollisionFlags collisionFlags;
@@ -135,11 +124,6 @@ namespace UnityEngine
 			isGrounded = (flags & CollisionFlags.Below) != 0;
 			velocity = Time.deltaTime > 0 ? (transform.position - start) / Time.deltaTime : Vector3.zero;
 			return flags;
-		}
-		public bool SimpleMove (Vector3 speed)
-		{
-			Move ((speed + Physics.gravity) * Time.deltaTime);
-			return isGrounded;
 		}
 	}
 }

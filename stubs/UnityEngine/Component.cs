@@ -18,24 +18,12 @@ namespace UnityEngine
 
 		public bool CompareTag (string t) { return go.tag == t; }
 		public T GetComponent<T> () { return go.GetComponent<T> (); }
-		public Component GetComponent (Type type) { return go.GetComponent (type); }
-		public Component GetComponent (string type) { return go.GetComponent (type); }
 		public T[] GetComponents<T> () { return go.GetComponents<T> (); }
-		public Component[] GetComponents (Type type) { return go.GetComponents (type); }
 		public T GetComponentInChildren<T> () { return go.GetComponentInChildren<T> (); }
-		public T GetComponentInChildren<T> (bool includeInactive) { return go.GetComponentInChildren<T> (includeInactive); }
-		public Component GetComponentInChildren (Type type) { return go.GetComponentInChildren (type); }
 		public T[] GetComponentsInChildren<T> () { return go.GetComponentsInChildren<T> (); }
 		public T[] GetComponentsInChildren<T> (bool includeInactive) { return go.GetComponentsInChildren<T> (includeInactive); }
-		public Component[] GetComponentsInChildren (Type type, bool includeInactive = false) { return go.GetComponentsInChildren (type, includeInactive); }
 		public T GetComponentInParent<T> () { return go.GetComponentInParent<T> (); }
-		public Component GetComponentInParent (Type type) { return go.GetComponentInParent (type); }
 		public T[] GetComponentsInParent<T> (bool includeInactive = false) { return go.GetComponentsInParent<T> (includeInactive); }
-		public void SendMessage (string methodName) { go.SendMessage (methodName); }
-		public void SendMessage (string methodName, object value) { go.SendMessage (methodName, value); }
-		public void SendMessage (string methodName, SendMessageOptions options) { go.SendMessage (methodName, options); }
-		public void SendMessage (string methodName, object value, SendMessageOptions options) { go.SendMessage (methodName, value, options); }
-		public void BroadcastMessage (string methodName, object value = null, SendMessageOptions options = SendMessageOptions.RequireReceiver) { go.BroadcastMessage (methodName, value, options); }
 	}
 
 	public class Behaviour : Component
@@ -50,17 +38,12 @@ namespace UnityEngine
 	{
 		internal List<Coroutine> routines = new List<Coroutine> ();
 		internal List<Engine.Invocation> invokes = new List<Engine.Invocation> ();
-		public bool useGUILayout = true;
 		internal override void ResetState () { base.ResetState (); routines = new List<Coroutine> (); invokes = new List<Engine.Invocation> (); }
 
 		public static void print (object message) { Debug.Log (message); }
 
 		public void Invoke (string methodName, float time) { InvokeRepeating (methodName, time, -1f); }
 		public void InvokeRepeating (string methodName, float time, float repeatRate) { invokes.Add (new Engine.Invocation { method = methodName, due = Time.time + time, rate = repeatRate }); }
-		public void CancelInvoke () { invokes.Clear (); }
-		public void CancelInvoke (string methodName) { invokes.RemoveAll (i => i.method == methodName); }
-		public bool IsInvoking () { return invokes.Count > 0; }
-		public bool IsInvoking (string methodName) { return invokes.Any (i => i.method == methodName); }
 
 		public Coroutine StartCoroutine (IEnumerator routine)
 		{
@@ -71,19 +54,7 @@ namespace UnityEngine
 			co.Step ();
 			return co;
 		}
-		public Coroutine StartCoroutine (string methodName) { return StartCoroutine (methodName, null); }
-		public Coroutine StartCoroutine (string methodName, object value)
-		{
-			var m = Engine.Find (GetType (), methodName);
-			if (m == null) { Debug.LogError ("Coroutine '" + methodName + "' couldn't be started!"); return null; }
-			var e = (IEnumerator)m.Invoke (this, m.GetParameters ().Length == 0 ? null : new[] { value });
-			var co = StartCoroutine (e);
-			co.method = methodName;
-			return co;
-		}
 		public void StopCoroutine (IEnumerator routine) { foreach (Coroutine c in routines.ToArray ()) if (c.stack.Contains (routine)) c.Stop (); }
-		public void StopCoroutine (Coroutine routine) { if (routine != null) routine.Stop (); }
-		public void StopCoroutine (string methodName) { foreach (Coroutine c in routines.ToArray ()) if (c.method == methodName) c.Stop (); }
 		public void StopAllCoroutines () { foreach (Coroutine c in routines.ToArray ()) c.Stop (); }
 	}
 
@@ -94,16 +65,12 @@ namespace UnityEngine
 	public class AsyncOperation : YieldInstruction
 	{
 		public bool isDone;
-		public bool allowSceneActivation = true;
-		public int priority;
-		public float progress { get { return isDone ? 1f : 0.9f; } }
 	}
 
 	// A running coroutine: a stack of enumerators (nested ones on top) and what it waits for.
 	public sealed class Coroutine : YieldInstruction
 	{
 		internal MonoBehaviour owner;
-		internal string method;
 		internal Stack<IEnumerator> stack = new Stack<IEnumerator> ();
 		internal object wait;
 		internal float until;

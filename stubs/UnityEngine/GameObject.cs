@@ -12,11 +12,9 @@ namespace UnityEngine
 		Transform tr;
 		public string tag = "Untagged";
 		public int layer;
-		public bool isStatic;
 
 		public GameObject () : this ("New Game Object") { }
 		public GameObject (string name) : this (name, false) { }
-		public GameObject (string name, params Type[] types) : this (name, false) { foreach (Type t in types) AddComponent (t); }
 		internal GameObject (string name, bool rect)
 		{
 			this.name = name;
@@ -33,7 +31,6 @@ namespace UnityEngine
 		public Transform transform { get { return tr; } }
 		public bool activeSelf { get { return activeSelfField; } }
 		public bool activeInHierarchy { get { return !destroyed && activeSelfField && (tr.parent == null || tr.parent.gameObject.activeInHierarchy); } }
-		public bool active { get { return activeInHierarchy; } set { SetActive (value); } }
 		public void SetActive (bool value)
 		{
 			if (activeSelfField == value || destroyed) return;
@@ -58,15 +55,10 @@ namespace UnityEngine
 		public Component GetComponent (Type type) { return components.FirstOrDefault (c => type.IsInstanceOfType (c) && !c.destroyed); }
 		public Component GetComponent (string type) { return components.FirstOrDefault (c => c.GetType ().Name == type && !c.destroyed); }
 		public T[] GetComponents<T> () { return components.Where (c => c is T && !c.destroyed).Cast<T> ().ToArray (); }
-		public Component[] GetComponents (Type type) { return components.Where (c => type.IsInstanceOfType (c) && !c.destroyed).ToArray (); }
 		public T GetComponentInChildren<T> () { return GetComponentsInChildren<T> ().FirstOrDefault (); }
-		public T GetComponentInChildren<T> (bool includeInactive) { return GetComponentsInChildren<T> (includeInactive).FirstOrDefault (); }
-		public Component GetComponentInChildren (Type type) { return GetComponentsInChildren (type).FirstOrDefault (); }
 		public T[] GetComponentsInChildren<T> () { return GetComponentsInChildren<T> (false); }
 		public T[] GetComponentsInChildren<T> (bool includeInactive) { return Tree (includeInactive).SelectMany (g => g.GetComponents<T> ()).ToArray (); }
-		public Component[] GetComponentsInChildren (Type type, bool includeInactive = false) { return Tree (includeInactive).SelectMany (g => g.GetComponents (type)).ToArray (); }
 		public T GetComponentInParent<T> () { return GetComponentsInParent<T> ().FirstOrDefault (); }
-		public Component GetComponentInParent (Type type) { return GetComponentsInParent<Component> ().FirstOrDefault (type.IsInstanceOfType); }
 		public T[] GetComponentsInParent<T> (bool includeInactive = false)
 		{
 			var list = new List<T> ();
@@ -82,9 +74,6 @@ namespace UnityEngine
 				foreach (GameObject g in c.gameObject.Tree (includeInactive)) yield return g;
 		}
 
-		public void SendMessage (string methodName) { SendMessage (methodName, null, SendMessageOptions.RequireReceiver); }
-		public void SendMessage (string methodName, object value) { SendMessage (methodName, value, SendMessageOptions.RequireReceiver); }
-		public void SendMessage (string methodName, SendMessageOptions options) { SendMessage (methodName, null, options); }
 		public void SendMessage (string methodName, object value, SendMessageOptions options)
 		{
 			if (!activeInHierarchy) return;
@@ -92,10 +81,6 @@ namespace UnityEngine
 			foreach (Component c in components.ToArray ())
 				if (c is MonoBehaviour && c) found |= Engine.Call (c, methodName, value, true);
 			if (!found && options == SendMessageOptions.RequireReceiver) Debug.LogError ("SendMessage " + methodName + " has no receiver!");
-		}
-		public void BroadcastMessage (string methodName, object value = null, SendMessageOptions options = SendMessageOptions.RequireReceiver)
-		{
-			foreach (GameObject g in Tree (false)) g.SendMessage (methodName, value, SendMessageOptions.DontRequireReceiver);
 		}
 
 		static IEnumerable<GameObject> Active () { return Engine.objects.ToArray ().Where (g => g.activeInHierarchy); }

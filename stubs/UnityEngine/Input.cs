@@ -4,10 +4,10 @@ using System.Linq;
 
 namespace UnityEngine
 {
-	public enum TouchPhase { Began, Moved, Stationary, Ended, Canceled }
+	public enum TouchPhase { Began, Moved, Stationary, Ended }
 	public struct Touch
 	{
-		public int fingerId, tapCount;
+		public int tapCount;
 		public Vector2 position, deltaPosition;
 		public float deltaTime;
 		public TouchPhase phase;
@@ -30,20 +30,12 @@ namespace UnityEngine
 		internal static List<Touch> touchList = new List<Touch> ();
 		public static Vector3 mousePosition { get; internal set; }
 		public static Vector3 acceleration { get; private set; }
-		public static bool multiTouchEnabled = true;
-		public static bool touchSupported { get { return true; } }
 
 		public static bool GetKeyDown (KeyCode key) { return down.Contains (key); }
-		public static bool GetKey (KeyCode key) { return held.Contains (key); }
-		public static bool GetKeyUp (KeyCode key) { return up.Contains (key); }
 		public static bool GetMouseButton (int button) { return mouse [button]; }
 		public static bool GetMouseButtonDown (int button) { return mouseDown [button]; }
-		public static bool GetMouseButtonUp (int button) { return mouseUp [button]; }
-		public static bool GetButtonDown (string name) { return false; }
 		public static float GetAxis (string name) { return axes.TryGetValue (name, out float v) ? v : 0f; }
-		public static float GetAxisRaw (string name) { return GetAxis (name); }
 		public static Touch[] touches { get { return touchList.ToArray (); } }
-		public static int touchCount { get { return touchList.Count; } }
 		public static Touch GetTouch (int index) { return touchList [index]; }
 
 		// Setters for the host and tests: a key is down for the next frame, up the frame after.

@@ -7,7 +7,7 @@ using System.Reflection;
 
 namespace UnityEngine
 {
-	public enum HideFlags { None = 0, HideInHierarchy = 1, HideInInspector = 2, DontSaveInEditor = 4, NotEditable = 8, DontSave = 52, HideAndDontSave = 61 }
+	public enum HideFlags { HideAndDontSave = 61 }
 	public enum SendMessageOptions { RequireReceiver, DontRequireReceiver }
 
 	public class Object
@@ -25,7 +25,6 @@ namespace UnityEngine
 		public override bool Equals (object o) { return ReferenceEquals (this, o) || (o == null && IsGone); }
 		public override int GetHashCode () { return base.GetHashCode (); }
 		public override string ToString () { return name + " (" + GetType ().Name + ")"; }
-		public int GetInstanceID () { return base.GetHashCode (); }
 
 		public static void Destroy (Object obj) { Destroy (obj, 0f); }
 		public static void Destroy (Object obj, float t)
@@ -33,7 +32,6 @@ namespace UnityEngine
 			if (IsNull (obj)) return;
 			Engine.destroyQueue.Add (new KeyValuePair<Object, float> (obj, Time.time + t));
 		}
-		public static void DestroyImmediate (Object obj) { Engine.DestroyNow (obj); }
 		public static void DontDestroyOnLoad (Object obj)
 		{
 			GameObject go = obj as GameObject ?? (obj is Component ? ((Component)obj).gameObject : null);
@@ -56,7 +54,6 @@ namespace UnityEngine
 
 		public static T Instantiate<T> (T original) where T : Object { return (T)Clone (original, null, null, null); }
 		public static T Instantiate<T> (T original, Vector3 position, Quaternion rotation) where T : Object { return (T)Clone (original, position, rotation, null); }
-		public static T Instantiate<T> (T original, Transform parent) where T : Object { return (T)Clone (original, null, null, parent); }
 		public static Object Instantiate (Object original) { return Clone (original, null, null, null); }
 		public static Object Instantiate (Object original, Vector3 position, Quaternion rotation) { return Clone (original, position, rotation, null); }
 
@@ -162,13 +159,4 @@ namespace UnityEngine
 
 	[AttributeUsage (AttributeTargets.Field)] public class SerializeField : Attribute { }
 	[AttributeUsage (AttributeTargets.Field)] public class HideInInspector : Attribute { }
-	[AttributeUsage (AttributeTargets.Field)] public class RangeAttribute : Attribute { public RangeAttribute (float min, float max) { } }
-	[AttributeUsage (AttributeTargets.Field)] public class HeaderAttribute : Attribute { public HeaderAttribute (string h) { } }
-	[AttributeUsage (AttributeTargets.Field)] public class TooltipAttribute : Attribute { public TooltipAttribute (string t) { } }
-	[AttributeUsage (AttributeTargets.Field)] public class SpaceAttribute : Attribute { public SpaceAttribute () { } public SpaceAttribute (float h) { } }
-	[AttributeUsage (AttributeTargets.Field)] public class TextAreaAttribute : Attribute { }
-	[AttributeUsage (AttributeTargets.Class, AllowMultiple = true)] public class RequireComponent : Attribute { public RequireComponent (Type t) { } public RequireComponent (Type t, Type t2) { } }
-	[AttributeUsage (AttributeTargets.Class)] public class AddComponentMenu : Attribute { public AddComponentMenu (string m) { } }
-	[AttributeUsage (AttributeTargets.Class)] public class ExecuteInEditMode : Attribute { }
-	[AttributeUsage (AttributeTargets.Class)] public class DisallowMultipleComponent : Attribute { }
 }

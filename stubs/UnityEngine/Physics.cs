@@ -5,20 +5,19 @@ using System.Linq;
 
 namespace UnityEngine
 {
-	public enum ForceMode { Force = 0, Impulse = 1, VelocityChange = 2, Acceleration = 5 }
+	public enum ForceMode { Force = 0, Impulse = 1, Acceleration = 5 }
 
 	[Flags]
 	public enum RigidbodyConstraints
 	{
-		None = 0, FreezePositionX = 2, FreezePositionY = 4, FreezePositionZ = 8, FreezeRotationX = 16, FreezeRotationY = 32,
-		FreezeRotationZ = 64, FreezePosition = 14, FreezeRotation = 112, FreezeAll = 126
+		None = 0,
+		FreezeRotation = 112
 	}
 
 	public struct ContactPoint
 	{
 		public Vector3 point, normal;
 		public Collider thisCollider, otherCollider;
-		public float separation;
 	}
 
 	// What a collision message reports about the other collider.
@@ -26,15 +25,14 @@ namespace UnityEngine
 	{
 		public Collider collider;
 		public Rigidbody rigidbody;
-		public Vector3 relativeVelocity, impulse;
+		public Vector3 relativeVelocity;
 		public ContactPoint[] contacts;
 		public GameObject gameObject { get { return rigidbody != null ? rigidbody.gameObject : collider.gameObject; } }
-		public Transform transform { get { return gameObject.transform; } }
 	}
 
 	public class Rigidbody : Component
 	{
-		public float mass = 1, drag, angularDrag = 0.05f, maxAngularVelocity = 7, sleepThreshold = 0.005f;
+		public float mass = 1, drag, angularDrag = 0.05f, maxAngularVelocity = 7;
 		public Vector3 velocity, angularVelocity;
 		public bool useGravity = true, isKinematic, detectCollisions = true;
 		public RigidbodyConstraints constraints;
@@ -58,9 +56,7 @@ namespace UnityEngine
 			default: velocity += f; break;
 			}
 		}
-		public void AddForce (float x, float y, float z, ForceMode mode = ForceMode.Force) { AddForce (new Vector3 (x, y, z), mode); }
 		public void AddRelativeForce (Vector3 f, ForceMode mode = ForceMode.Force) { AddForce (transform.rotation * f, mode); }
-		public void AddRelativeForce (float x, float y, float z, ForceMode mode = ForceMode.Force) { AddRelativeForce (new Vector3 (x, y, z), mode); }
 		public void AddTorque (Vector3 t, ForceMode mode = ForceMode.Force)
 		{
 			switch (mode) {
@@ -73,17 +69,8 @@ namespace UnityEngine
 		public void AddTorque (float x, float y, float z, ForceMode mode = ForceMode.Force) { AddTorque (new Vector3 (x, y, z), mode); }
 		public void AddRelativeTorque (Vector3 t, ForceMode mode = ForceMode.Force) { AddTorque (transform.rotation * t, mode); }
 		public void AddRelativeTorque (float x, float y, float z, ForceMode mode = ForceMode.Force) { AddRelativeTorque (new Vector3 (x, y, z), mode); }
-		public void AddExplosionForce (float f, Vector3 at, float radius, float upwards = 0, ForceMode mode = ForceMode.Force)
-		{
-			Vector3 d = transform.position - at;
-			if (d.magnitude > radius) return;
-			AddForce ((d.normalized + Vector3.up * upwards).normalized * f * (1 - d.magnitude / radius), mode);
-		}
 		public void MovePosition (Vector3 p) { movePosition = p; }
 		public void MoveRotation (Quaternion q) { moveRotation = q; }
-		public void Sleep () { velocity = angularVelocity = Vector3.zero; }
-		public void WakeUp () { }
-		public bool IsSleeping () { return false; }
 
 		// Rotational inertia per axis: a solid of the attached solid colliders' size (1 for a body with none); triggers add none, as in Unity.
 		float Inertia ()
@@ -121,7 +108,7 @@ namespace UnityEngine
 	{
 		public static Vector3 gravity = new Vector3 (0, -9.81f, 0);
 		public static bool queriesHitTriggers = true;
-		public const int IgnoreRaycastLayer = 4, DefaultRaycastLayers = -5, AllLayers = -1;
+		public const int DefaultRaycastLayers = -5, AllLayers = -1;
 		static HashSet<(Collider, Collider)> ignored = new HashSet<(Collider, Collider)> ();
 		static Dictionary<(Collider, Collider), bool> touching = new Dictionary<(Collider, Collider), bool> ();
 
@@ -130,7 +117,6 @@ namespace UnityEngine
 			if (a == null || b == null) return;
 			if (ignore) { ignored.Add ((a, b)); ignored.Add ((b, a)); } else { ignored.Remove ((a, b)); ignored.Remove ((b, a)); }
 		}
-		public static bool GetIgnoreCollision (Collider a, Collider b) { return ignored.Contains ((a, b)); }
 		internal static bool Ignored (Collider a, Collider b) { return ignored.Contains ((a, b)); }
 		internal static Collider[] Active () { return Object.FindObjectsOfType<Collider> ().Where (c => c.enabledField).ToArray (); }
 
@@ -303,33 +289,16 @@ namespace UnityEngine
 			}
 			return hits.OrderBy (h => h.distance).ToArray ();
 		}
-		public static RaycastHit[] RaycastAll (Vector3 origin, Vector3 direction, float maxDistance = float.PositiveInfinity, int layerMask = DefaultRaycastLayers)
-		{
-			return RaycastAll (new Ray (origin, direction), maxDistance, layerMask);
-		}
 		public static bool Raycast (Ray ray, out RaycastHit hit, float maxDistance = float.PositiveInfinity, int layerMask = DefaultRaycastLayers)
 		{
 			RaycastHit[] all = RaycastAll (ray, maxDistance, layerMask);
 			hit = all.Length > 0 ? all [0] : new RaycastHit ();
 			return all.Length > 0;
 		}
-		public static bool Raycast (Ray ray, float maxDistance = float.PositiveInfinity, int layerMask = DefaultRaycastLayers)
-		{
-			RaycastHit hit; return Raycast (ray, out hit, maxDistance, layerMask);
-		}
 		public static bool Raycast (Vector3 origin, Vector3 direction, out RaycastHit hit, float maxDistance = float.PositiveInfinity, int layerMask = DefaultRaycastLayers)
 		{
 			return Raycast (new Ray (origin, direction), out hit, maxDistance, layerMask);
 		}
-		public static bool Raycast (Vector3 origin, Vector3 direction, float maxDistance = float.PositiveInfinity, int layerMask = DefaultRaycastLayers)
-		{
-			RaycastHit hit; return Raycast (new Ray (origin, direction), out hit, maxDistance, layerMask);
-		}
-		public static bool Linecast (Vector3 start, Vector3 end, out RaycastHit hit, int layerMask = DefaultRaycastLayers)
-		{
-			return Raycast (start, end - start, out hit, (end - start).magnitude, layerMask);
-		}
-		public static bool Linecast (Vector3 start, Vector3 end, int layerMask = DefaultRaycastLayers) { RaycastHit hit; return Linecast (start, end, out hit, layerMask); }
 
 		public static Collider[] OverlapSphere (Vector3 position, float radius, int layerMask = AllLayers)
 		{

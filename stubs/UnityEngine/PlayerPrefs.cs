@@ -20,13 +20,10 @@ namespace UnityEngine
 		public static void Save () { File.WriteAllText (path, JsonSerializer.Serialize (s)); }
 
 		public static int GetInt (string key, int defaultValue = 0) { return s.ints.TryGetValue (key, out int v) ? v : defaultValue; }
-		public static float GetFloat (string key, float defaultValue = 0f) { return s.floats.TryGetValue (key, out float v) ? v : defaultValue; }
 		public static string GetString (string key, string defaultValue = "") { return s.strings.TryGetValue (key, out string v) ? v : defaultValue; }
 		public static void SetInt (string key, int value) { DeleteKey (key); s.ints [key] = value; }
-		public static void SetFloat (string key, float value) { DeleteKey (key); s.floats [key] = value; }
 		public static void SetString (string key, string value) { DeleteKey (key); s.strings [key] = value; }
 		public static bool HasKey (string key) { return s.ints.ContainsKey (key) || s.floats.ContainsKey (key) || s.strings.ContainsKey (key); }
 		public static void DeleteKey (string key) { s.ints.Remove (key); s.floats.Remove (key); s.strings.Remove (key); }
-		public static void DeleteAll () { s = new Store (); }
 	}
 }

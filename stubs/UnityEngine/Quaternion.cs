@@ -107,11 +107,6 @@ namespace UnityEngine
 			float wa = (float)(Math.Sin ((1 - t) * th) / s), wb = (float)(Math.Sin (t * th) / s);
 			return Normalize (new Quaternion (a.x * wa + b.x * wb, a.y * wa + b.y * wb, a.z * wa + b.z * wb, a.w * wa + b.w * wb));
 		}
-		public static Quaternion RotateTowards (Quaternion from, Quaternion to, float maxDegrees)
-		{
-			float a = Angle (from, to);
-			return a == 0 ? to : Slerp (from, to, Math.Min (1, maxDegrees / a));
-		}
 
 		public static Quaternion operator * (Quaternion a, Quaternion b)
 		{

@@ -31,9 +31,6 @@ namespace UnityEngine
 			} finally { Engine.building--; Prefab = null; }
 			return cache [path] = root;
 		}
-		public static T Load<T> (string path) where T : Object { return Load (path) as T; }
-		public static Object Load (string path, Type type) { Object o = Load (path); return type.IsInstanceOfType (o) ? o : null; }
-		public static AsyncOperation UnloadUnusedAssets () { return new AsyncOperation { isDone = true }; }
 
 		static GameObject Prefab;
 

@@ -11,53 +11,30 @@ namespace UnityEngine
 		public static float fixedTime { get; internal set; }
 		public static float unscaledTime { get; internal set; }
 		public static float unscaledDeltaTime { get; internal set; }
-		public static float realtimeSinceStartup { get { return unscaledTime; } }
-		public static float timeSinceLevelLoad { get { return time - levelLoadTime; } }
 		internal static float levelLoadTime;
 		public static int frameCount { get; internal set; }
 		public static float deltaTime { get { return Engine.inFixed ? fixedDeltaTime : frameDelta; } }
-		public static float smoothDeltaTime { get { return deltaTime; } }
 		public static float timeScale = 1f;
 		public static float fixedDeltaTime = 0.02f;
-		public static float maximumDeltaTime = 0.3333f;
 		internal static void Reset () { frameDelta = time = fixedTime = unscaledTime = unscaledDeltaTime = levelLoadTime = 0; frameCount = 0; timeScale = 1; fixedDeltaTime = 0.02f; }
 	}
 
 	public static class Debug
 	{
 		public static void Log (object message) { Host.Log.Add (message == null ? "Null" : message.ToString ()); }
-		public static void Log (object message, Object context) { Log (message); }
-		public static void LogFormat (string format, params object[] args) { Log (string.Format (format, args)); }
-		public static void LogWarning (object message) { Host.Log.Add ("WARNING: " + message); }
-		public static void LogWarning (object message, Object context) { LogWarning (message); }
 		public static void LogError (object message) { Host.Log.Add ("ERROR: " + message); }
-		public static void LogError (object message, Object context) { LogError (message); }
 		public static void LogException (Exception e) { Engine.LogException (e); }
-		public static void DrawLine (Vector3 start, Vector3 end, Color color = default (Color), float duration = 0) { }
-		public static void DrawRay (Vector3 start, Vector3 dir, Color color = default (Color), float duration = 0) { }
-		public static void Break () { }
 	}
 
-	public enum RuntimePlatform { OSXEditor, OSXPlayer, WindowsPlayer, WindowsEditor = 7, IPhonePlayer = 8, Android = 11, LinuxPlayer = 13, LinuxEditor = 16 }
-	public enum ThreadPriority { Low, BelowNormal, Normal, High = 4 }
+	public enum ThreadPriority { Low, BelowNormal }
 
 	public static class Application
 	{
 		public static int loadedLevel { get; internal set; } = -1;
 		public static string loadedLevelName { get; internal set; } = "";
 		internal static int loads;
-		public static bool isLoadingLevel { get { return Engine.pendingLoad != null; } }
-		public static int levelCount { get { return Host.scenes.Count; } }
-		public static RuntimePlatform platform = RuntimePlatform.Android;
-		public static bool isMobilePlatform { get { return platform == RuntimePlatform.Android || platform == RuntimePlatform.IPhonePlayer; } }
-		public static bool isEditor { get { return false; } }
-		public static bool isPlaying { get { return true; } }
 		public static int targetFrameRate = -1;
 		public static ThreadPriority backgroundLoadingPriority = ThreadPriority.BelowNormal;
-		public static bool runInBackground;
-		public static string persistentDataPath { get { return AppContext.BaseDirectory; } }
-		public static string dataPath { get { return AppContext.BaseDirectory; } }
-		public static string version = "1.0";
 
 		public static void LoadLevel (int index) { LoadLevelAsync (index); }
 		public static void LoadLevel (string name) { LoadLevelAsync (name); }
@@ -95,22 +72,14 @@ namespace UnityEngine
 		public static void Quit () { Host.Log.Add ("quit"); Host.quit = true; PlayerPrefs.Save (); }
 	}
 
-	public enum ScreenOrientation { Unknown, Portrait, PortraitUpsideDown, LandscapeLeft, LandscapeRight, AutoRotation, Landscape = 3 }
-
 	public static class Screen
 	{
 		public static int width { get; internal set; } = 1280;
 		public static int height { get; internal set; } = 720;
-		public static float dpi { get { return 160; } }
-		public static ScreenOrientation orientation = ScreenOrientation.LandscapeLeft;
-		public static int sleepTimeout;
 	}
 
-	public class Texture : Object { public int width, height; }
-	public class Texture2D : Texture { public Texture2D (int width, int height) { this.width = width; this.height = height; } }
 	public class Sprite : Object
 	{
-		public Texture2D texture;
 		public Sprite (string name) { this.name = name; }
 	}
 }

@@ -42,10 +42,6 @@ namespace UnityEngine
 		public Transform GetChild (int index) { return children [index]; }
 		public IEnumerator GetEnumerator () { return children.ToArray ().GetEnumerator (); }
 		public bool IsChildOf (Transform p) { for (Transform t = this; t != null; t = t.parentField) if (t == p) return true; return false; }
-		public int GetSiblingIndex () { return parentField == null ? 0 : parentField.children.IndexOf (this); }
-		public void SetAsLastSibling () { if (parentField != null) { parentField.children.Remove (this); parentField.children.Add (this); } }
-		public void SetAsFirstSibling () { if (parentField != null) { parentField.children.Remove (this); parentField.children.Insert (0, this); } }
-		public void DetachChildren () { foreach (Transform c in children.ToArray ()) c.SetParent (null); }
 		public Transform Find (string path)
 		{
 			Transform t = this;
@@ -72,7 +68,6 @@ namespace UnityEngine
 		public Vector3 lossyScale { get { return parentField == null ? localScale : Vector3.Scale (parentField.lossyScale, localScale); } }
 		public Vector3 forward { get { return rotation * Vector3.forward; } set { rotation = Quaternion.LookRotation (value); } }
 		public Vector3 up { get { return rotation * Vector3.up; } set { rotation = Quaternion.FromToRotation (Vector3.up, value); } }
-		public Vector3 right { get { return rotation * Vector3.right; } set { rotation = Quaternion.FromToRotation (Vector3.right, value); } }
 
 		public Vector3 TransformPoint (Vector3 p)
 		{
@@ -86,32 +81,16 @@ namespace UnityEngine
 			return new Vector3 (q.x / localScale.x, q.y / localScale.y, q.z / localScale.z);
 		}
 		public Vector3 TransformDirection (Vector3 d) { return rotation * d; }
-		public Vector3 TransformDirection (float x, float y, float z) { return rotation * new Vector3 (x, y, z); }
-		public Vector3 InverseTransformDirection (Vector3 d) { return Quaternion.Inverse (rotation) * d; }
 
-		public void Translate (Vector3 v) { Translate (v, Space.Self); }
 		public void Translate (Vector3 v, Space relativeTo) { position += relativeTo == Space.Self ? TransformDirection (v) : v; }
 		public void Translate (float x, float y, float z, Space relativeTo = Space.Self) { Translate (new Vector3 (x, y, z), relativeTo); }
-		public void Translate (Vector3 v, Transform relativeTo) { position += relativeTo != null ? relativeTo.TransformDirection (v) : v; }
 		public void Rotate (Vector3 euler, Space relativeTo = Space.Self)
 		{
 			Quaternion q = Quaternion.Euler (euler);
 			if (relativeTo == Space.Self) localRotation = localRotation * q; else rotation = q * rotation;
 		}
 		public void Rotate (float x, float y, float z, Space relativeTo = Space.Self) { Rotate (new Vector3 (x, y, z), relativeTo); }
-		public void Rotate (Vector3 axis, float angle, Space relativeTo = Space.Self)
-		{
-			if (relativeTo == Space.Self) localRotation = localRotation * Quaternion.AngleAxis (angle, axis);
-			else rotation = Quaternion.AngleAxis (angle, axis) * rotation;
-		}
-		public void RotateAround (Vector3 point, Vector3 axis, float angle)
-		{
-			Quaternion q = Quaternion.AngleAxis (angle, axis);
-			position = point + q * (position - point);
-			rotation = q * rotation;
-		}
 		public void LookAt (Transform target) { LookAt (target.position, Vector3.up); }
-		public void LookAt (Transform target, Vector3 worldUp) { LookAt (target.position, worldUp); }
 		public void LookAt (Vector3 worldPosition) { LookAt (worldPosition, Vector3.up); }
 		public void LookAt (Vector3 worldPosition, Vector3 worldUp)
 		{
@@ -122,11 +101,9 @@ namespace UnityEngine
 
 	public sealed class RectTransform : Transform
 	{
-		public Vector2 sizeDelta = new Vector2 (100, 100), anchorMin = new Vector2 (0.5f, 0.5f), anchorMax = new Vector2 (0.5f, 0.5f), pivot = new Vector2 (0.5f, 0.5f);
 		public Vector2 anchoredPosition {
 			get { return new Vector2 (localPosition.x, localPosition.y); }
 			set { localPosition = new Vector3 (value.x, value.y, localPosition.z); }
 		}
-		public Rect rect { get { return new Rect (-sizeDelta.x * pivot.x, -sizeDelta.y * pivot.y, sizeDelta.x, sizeDelta.y); } }
 	}
 }
