@@ -285,7 +285,7 @@ public class MenuTests : World
 		NoErrors ();
 	}
 
-	// The next locked level: 500 coins unlock it; short of coins, the out-of-coins menu (Buy asks billing, unpaid).
+	// The next locked level: 500 coins unlock it; short of coins, the out-of-coins menu (Buy asks billing, unpaid; Cancel; Escape).
 	[Fact]
 	public void LockedLevel_UnlocksFor500Coins_ShortOfCoinsOpensTheOutOfCoinsMenu ()
 	{
@@ -303,16 +303,18 @@ public class MenuTests : World
 		Click ("btn_Level4");
 		Click ("btn_Close");
 		Assert.Equal ("MainMenu", Menus ());
-		Click ("btn_Level4");
-		Click ("btn_UnlockLevel");
-		Assert.Equal ("MainMenu OutOfCoinsMenu", Menus ());
-		Assert.Equal ("$2.99 ?", Get<Text> ("lbl_Price").text);
-		Click ("btn_Buy");
+		// Buy (unpaid), Cancel and Escape each leave the level menu, with no popup over it and the coins unchanged.
+		foreach (string close in new[] { "btn_Buy", "btn_Cancel", "Escape" }) {
+			Click ("btn_Level4");
+			Click ("btn_UnlockLevel");
+			Assert.Equal ("MainMenu OutOfCoinsMenu", Menus ());
+			Assert.Equal ("$2.99 ?", Get<Text> ("lbl_Price").text);
+			if (close == "Escape") Escape (); else Click (close);
+			Assert.Equal ("MainMenu", Menus ());
+			Assert.Equal (GameManager.GameState.MAINMENU, GameManager.Instance.GetCurrentGameState ());
+			Assert.Equal (200, UserPrefs.totalCoins);
+		}
 		Assert.Contains ("billing: purchase com.brilaro.war.dragon.package1 unpaid", Host.Log);
-		Assert.Equal (200, UserPrefs.totalCoins);
-		Assert.Equal ("LockedLevelSkip MainMenu", Menus ());
-		Click ("btn_Close");
-		Assert.Equal ("MainMenu", Menus ());
 		NoErrors ();
 	}
 

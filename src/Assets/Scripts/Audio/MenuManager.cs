@@ -340,6 +340,7 @@ public class MenuManager : SingeltonBase<MenuManager> {
 			break;
 		case GameManager.GameState.LOCKEDLEVELUNLOCK:
 			Destroy (GameObject.FindWithTag ("LockedLevelSkip"));
+			Destroy (GameObject.FindWithTag ("OutOfCoinsMenu"));
 			GameManager.Instance.ChangeState (GameManager.SoundState.BUTTONCLICKSOUND, GameManager.Instance.GetPreviousGameState ());
 			break;
 		default:

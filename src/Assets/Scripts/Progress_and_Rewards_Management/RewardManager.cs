@@ -25,6 +25,8 @@ public class RewardManager : SingletonForScripts<RewardManager> {
 			GameManager.Instance.SubtractCoins(500);
 			UserPrefs.unlockLevelsArrays [UserPrefs.currentEpisode - 1]++;
             GameManager.Instance.ChangeState (GameManager.SoundState.UPGRADESOUND);
+			if (GameObject.FindWithTag ("MainMenu"))
+				GameManager.Instance.ChangeState (GameManager.Instance.GetPreviousGameState ());
 		} else { 
 			if (!GameObject.FindGameObjectWithTag ("OutOfCoinsMenu")) {
 				Instantiate(Resources.Load("uGUIMenus/OutOfCoinsMenu"));
@@ -36,7 +38,6 @@ public class RewardManager : SingletonForScripts<RewardManager> {
 			Destroy (GameObject.FindWithTag ("LockedLevelSkip"));
 		}
 		if (GameObject.FindWithTag ("MainMenu")) {
-			GameManager.Instance.ChangeState (GameManager.Instance.GetPreviousGameState ());
 			GameObject.FindWithTag ("MainMenu").GetComponent<LevelSelectionMenuListener> ().setLevelButtons ();
 		} else if (GameObject.FindWithTag ("LevelFail")) {
 			GameObject.FindWithTag ("LevelFail").GetComponent<LevelFailListener> ().NextLevel ();
