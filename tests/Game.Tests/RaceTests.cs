@@ -183,7 +183,7 @@ public class RaceTests : World
 	}
 
 	[Fact]
-	public void R2_Running_ForwardSteeredByTiltFromCalibrationSlowedByAIHorses ()
+	public void R2_Running_ForwardSteeredByTiltFromCalibrationAndTheSensitivityBarSlowedByAIHorses ()
 	{
 		Input.SetAcceleration (new Vector3 (0.3f, 0, 0));
 		Race ();
@@ -214,6 +214,15 @@ public class RaceTests : World
 		bar.value = 0.4f;
 		Assert.Equal (0.4f, Controller.turnSpeed);
 		Assert.Equal (0f, Time.timeScale);
+		// The steering follows the sensitivity: at the bar's top as fast as before the menu, at its middle half that.
+		Time.timeScale = 1;	// (the horse's pause menu can't resume: its resume lines need a DragonController)
+		Input.SetAcceleration (new Vector3 (0.7f, 0, 0));
+		foreach (float sensitivity in new[] { 1f, 0.5f }) {
+			bar.value = sensitivity;
+			float yaw = Yaw;
+			Host.Wait (0.5f);
+			Assert.InRange (Yaw - yaw, turned * sensitivity - 0.5f, turned * sensitivity + 0.5f);
+		}
 		NoErrors ();
 	}
 
@@ -273,7 +282,7 @@ public class RaceTests : World
 		Assert.Equal (8.5f, Controller.translateSpeed);
 		Assert.Single (Host.Log, "sound: HITSOUND");
 		Assert.Single (Host.Log, "sound: WATERSPLASHSOUND");
-		Assert.False (Controller.effectsController.isOnWater);
+		Assert.False (Controller.effectsController.isOnWater || Horse.transform.Find ("WaterEffect").GetComponent<ParticleSystem> ().isPlaying);
 		Assert.Contains ("sound: RUNSOUND", Host.Log);
 		NoErrors ();
 	}

@@ -15,12 +15,17 @@ public class PlayerController : Player
     [HideInInspector]
     public PlayerEffectsController effectsController;
 
+    // tilt steering: turnSpeed is the tilt sensitivity (0..1, the pause menu's bar), at 1 this many degrees a second per unit of tilt
+    const float tiltTurnSpeed = 65f;
+
     void Start()
     {
         InitializeComponents();
         effectsController = GetComponent<PlayerEffectsController>();
         if (GameObject.FindWithTag("Joystick") != null)
             InitializeJoystick();
+        else
+            turnSpeed = 1f;
     }
 
     void Update()
@@ -34,6 +39,8 @@ public class PlayerController : Player
         // past the finish the horse runs on and the walls (AutoRotator) turn it
         transform.Translate(0, 0, translateSpeed * Time.deltaTime);
         if (!LevelComplete)
-            transform.Rotate(0, (Input.acceleration.x - accelerometerRefrenceVal) * turnSpeed * Time.deltaTime, 0);
+            transform.Rotate(0, (Input.acceleration.x - accelerometerRefrenceVal) * turnSpeed * tiltTurnSpeed * Time.deltaTime, 0);
+        if (effectsController && !effectsController.isOnWater)
+            effectsController.stopWaterEffect();
     }
 }
