@@ -3,6 +3,7 @@
 using System;
 using System.Reflection;
 using RAIN.Core;
+using UnityStandardAssets.CrossPlatformInput;
 using UnityEngine;
 using UnityEngine.UI;
 using Object = UnityEngine.Object;
@@ -85,6 +86,8 @@ public static class Scenes
 		var handler = throttle.AddComponent<PlayerControlHandler> ();
 		handler.FlyBar = Go ("FlyBar", throttle).AddComponent<Scrollbar> ();
 		handler.FlyBar.onValueChanged.AddPersistentCall (handler, "OnValueChanged");
+		handler.FlyBar.onValueChanged.AddListener (v => CrossPlatformInputManager.SetAxis ("Lift", 2 * v - 1));	// the throttle is the Lift axis
+		handler.FlyBar.value = 0.5f;
 		Label (throttle, "Text", "Lift");
 
 		GameObject canvas = Go ("PreviewCanvas");

@@ -1,4 +1,4 @@
-// Stand-in for small plug-ins: Standard Assets' CrossPlatformInputManager (reads Input's axes) and MotionBlur, and namespaces imported but unused.
+// Stand-in for small plug-ins: Standard Assets' CrossPlatformInputManager (reads and sets Input's axes) and MotionBlur, and namespaces imported but unused.
 using UnityEngine;
 
 namespace UnityStandardAssets.CrossPlatformInput
@@ -6,6 +6,7 @@ namespace UnityStandardAssets.CrossPlatformInput
 	public static class CrossPlatformInputManager
 	{
 		public static float GetAxis (string name) { return Input.GetAxis (name); }
+		public static void SetAxis (string name, float value) { Input.SetAxis (name, value); }
 	}
 }
 

@@ -51,6 +51,16 @@ namespace UnityEngine
 			return true;
 		}
 
+		// Sets the last created active Scrollbar or Slider of that name as a drag on it would: its onValueChanged fires.
+		public static bool Bar (string name, float value)
+		{
+			Selectable bar = Live<Selectable> ().LastOrDefault (x => x.name == name && x.IsInteractable () && x.GetComponentsInParent<Canvas> ().All (c => c.enabled));
+			if (bar is Scrollbar) ((Scrollbar)bar).value = value;
+			else if (bar is Slider) ((Slider)bar).value = value;
+			else return false;
+			return true;
+		}
+
 		// A tap: pointer down for one frame, up the next.
 		public static void Tap (float x, float y)
 		{
@@ -81,12 +91,13 @@ namespace UnityEngine
 				case "key": Input.SetKeyDown ((KeyCode)Enum.Parse (typeof (KeyCode), w [1], true)); Frame (); break;
 				case "tap": Tap (f (1), f (2)); break;
 				case "drag": Drag (f (1), f (2), f (3), f (4), w.Length > 5 ? f (5) : 0); break;
+				case "bar": if (!Bar (w [1], f (2))) Log.Add ("no bar " + w [1]); Frame (); break;
 				case "axis": Input.SetAxis (w [1], f (2)); Frame (); break;
 				case "tilt": Input.SetAcceleration (new Vector3 (f (1), Input.acceleration.y, Input.acceleration.z)); Frame (); break;
 				case "wait": Wait (f (1)); break;
 				case "show": break;
 				case "quit": quit = true; PlayerPrefs.Save (); break;
-				default: Log.Add ("commands: click NAME, key K, tap X Y, drag X Y X2 Y2 [HOLD], axis NAME V, tilt X, wait SECONDS, show, quit"); break;
+				default: Log.Add ("commands: click NAME, key K, tap X Y, drag X Y X2 Y2 [HOLD], bar NAME V, axis NAME V, tilt X, wait SECONDS, show, quit"); break;
 				}
 			} catch (Exception e) when (e is FormatException || e is IndexOutOfRangeException || e is ArgumentException) {
 				Log.Add ("bad command: " + line);

@@ -136,10 +136,17 @@ public class GameplayEndTests : World
 	}
 
 	[Fact]
-	public void G7_LastLevel_HidesNextAndUnlocksNoFurther ()
+	public void G7_LastLevel_OnlyItsArchersCount_HidesNextAndUnlocksNoFurther ()
 	{
 		Saved (unlocked: 18);
 		Play.Start (18);
+		// Its two villagers die, but no archer: no step of the mission.
+		foreach (GameObject villager in GameObject.FindGameObjectsWithTag ("NormalHuman"))
+			for (int i = 0; i < 3; i++) villager.GetComponent<EnemyHealthController> ().reduceHealth (Variables.DamageType.FireBall);
+		Host.Wait (2.5f);
+		Assert.Equal (0, Count ("NormalHuman"));
+		Assert.Equal (8, Variables.currentMissionCount);
+		Assert.Equal ("", Get<Text> ("ScoreEventPanel/Text").text);
 		Descend ();
 		KillAll ();
 		Assert.False (Get<Button> ("btn_Next").interactable);
@@ -241,10 +248,12 @@ public class GameplayEndTests : World
 		Assert.True (Get<Button> ("btn_Fire").interactable);
 		Assert.True (sound.effectSource.mute && sound.musicSource.mute);
 
-		// Escape pauses and resumes the same way.
+		// Escape pauses (one menu, whose toggles work) and resumes the same way.
 		Escape ();
 		Assert.Equal (1, Count ("LevelExit"));
 		Assert.Equal (0, Time.timeScale);
+		Click ("btnSound");
+		Assert.Equal (1, PlayerPrefs.GetInt ("isSound"));
 		Escape ();
 		Assert.False (Shown ("LevelExit"));
 		Assert.Equal (1, Time.timeScale);
@@ -303,16 +312,20 @@ public class GameplayEndTests : World
 		Assert.True (Active ("FlyPopup"));
 		Assert.Equal ("Drag up to fly", Get<Text> ("FlyPopup/Text").text);
 		Assert.True (Get<Image> ("PointingFinger").enabled);
+		// The throttle is the Lift axis (2·value − 1), neutral at its middle; past 0.8 the dragon climbs and the tutorial goes on.
 		Scrollbar throttle = Get<Scrollbar> ("FlyBar");
-		for (int i = 1; i <= 9; i++) {
-			throttle.value = i / 10f;
-			Host.Frame ();
-		}
+		Assert.Equal (0.5f, throttle.value);
+		float y = Play.Dragon.transform.position.y;
+		Assert.True (Host.Bar ("FlyBar", 0.9f));
+		Assert.Equal (0.8f, UnityStandardAssets.CrossPlatformInput.CrossPlatformInputManager.GetAxis ("Lift"), 3);
+		Host.Frame ();
 		Assert.False (Active ("FlyPopup"));
 		Assert.False (Get<Image> ("PointingFinger").enabled);
 		Host.Wait (1.2f);
+		Assert.True (Play.Dragon.transform.position.y > y + 3, "no climb");
 		Assert.True (Active ("JoystickPopup"));
 		Assert.False (Active ("ControlsCanvas"));
+		Assert.Equal (0f, UnityStandardAssets.CrossPlatformInput.CrossPlatformInputManager.GetAxis ("Lift"));
 		TapControl tap = Play.Dragon.GetComponent<TapControl> ();
 		Assert.False (tap.enabled);
 		Host.Drag (150, 100, 150, 250);
@@ -389,6 +402,13 @@ public class GameplayEndTests : World
 		Assert.Equal ("Kill! 0 left", Get<Text> ("ScoreEventPanel/Text").text);
 		Host.Wait (2);
 		Assert.Equal (0, score.alpha);
+
+		// Survival has no mission count: a kill shows without one.
+		Play.Start (1, survival: true);
+		GameObject monster = GameObject.FindWithTag ("Monster");
+		for (int i = 0; i < 3; i++) monster.GetComponent<EnemyHealthController> ().reduceHealth (Variables.DamageType.FireBall);
+		Assert.Equal ("Kill!", Get<Text> ("ScoreEventPanel/Text").text);
+		Assert.Equal (1, Get<CanvasGroup> ("ScoreEventPanel").alpha);
 		NoErrors ();
 	}
 }

@@ -309,10 +309,7 @@ public class MenuManager : SingeltonBase<MenuManager> {
 			if (PreviewingLevels.isPreviewRunning)
 				return;
 
-			if (!GameObject.FindWithTag ("LevelExit")) {
-				GameManager.Instance.ChangeState (GameManager.SoundState.BUTTONCLICKSOUND, GameManager.GameState.PAUSEMENU);
-			}
-			if (GameObject.FindGameObjectWithTag ("Loading") == null) {
+			if (!GameObject.FindWithTag ("LevelExit") && GameObject.FindGameObjectWithTag ("Loading") == null) {
 				GameManager.Instance.ChangeState (GameManager.SoundState.BUTTONCLICKSOUND, GameManager.GameState.PAUSEMENU);
 			}
 

@@ -6,6 +6,9 @@ public class EnemyHealthController : MonoBehaviour
     public int fireBallDamage = 34;
     public int landAttackDamage = 2;
 
+    // the tag of each Variables.LevelType's targets: Monsters, NormalHuman, AIDragons, Archers, Props
+    static readonly string[] levelTypeTags = { Tags.Monster, Tags.NormalHuman, Tags.AIDragon, Tags.Archer, Tags.WoodenBox };
+
     private NPCHealth health;
     private EventHandler hud;
 
@@ -56,11 +59,14 @@ public class EnemyHealthController : MonoBehaviour
         ToggleTargetIcon(false);
         hud.hideEnemyHealthBar();
         Destroy(gameObject, 2f);
-        Variables.currentMissionCount--;
-        if (Variables.currentMissionCount <= 0 && Variables.currentModeType == Variables.ModeType.CAREERMODE)
+        // only a kill of the level's kind is a step of the mission; survival has no mission count
+        bool survival = Variables.currentModeType == Variables.ModeType.FREEMODE;
+        if (!survival && !CompareTag(levelTypeTags[(int)Variables.currentLevelType]))
+            return;
+        if (!survival && --Variables.currentMissionCount <= 0)
             GameObject.FindWithTag("Manager").GetComponent<GameOverManager>().LevelComplete();
         ScoreEventManager score = SingletonForScripts<ScoreEventManager>.Instance;
-        score.eventText.text = "Kill! " + Mathf.Max(Variables.currentMissionCount, 0) + " left";
+        score.eventText.text = survival ? "Kill!" : "Kill! " + Mathf.Max(Variables.currentMissionCount, 0) + " left";
         score.showEventPanel();
         score.HideScore();
     }
