@@ -42,10 +42,16 @@ namespace UnityEngine
 			return Engine.objects.ToArray ().Where (g => g.activeInHierarchy).SelectMany (g => g.GetComponents<T> ());
 		}
 
+		// The active, interactable controls of that name on shown canvases, oldest first.
+		static IEnumerable<T> OnScreen<T> (string name) where T : Selectable
+		{
+			return Live<T> ().Where (x => x.name == name && x.IsInteractable () && x.GetComponentsInParent<Canvas> ().All (c => c.enabled));
+		}
+
 		// Presses the last created active, interactable Button of that name.
 		public static bool Click (string name)
 		{
-			Button b = Live<Button> ().LastOrDefault (x => x.name == name && x.IsInteractable () && x.GetComponentsInParent<Canvas> ().All (c => c.enabled));
+			Button b = OnScreen<Button> (name).LastOrDefault ();
 			if (b == null) return false;
 			b.Press ();
 			return true;
@@ -54,7 +60,7 @@ namespace UnityEngine
 		// Sets the last created active Scrollbar or Slider of that name as a drag on it would: its onValueChanged fires.
 		public static bool Bar (string name, float value)
 		{
-			Selectable bar = Live<Selectable> ().LastOrDefault (x => x.name == name && x.IsInteractable () && x.GetComponentsInParent<Canvas> ().All (c => c.enabled));
+			Selectable bar = OnScreen<Selectable> (name).LastOrDefault (x => x is Scrollbar || x is Slider);
 			if (bar is Scrollbar) ((Scrollbar)bar).value = value;
 			else if (bar is Slider) ((Slider)bar).value = value;
 			else return false;
