@@ -3,8 +3,9 @@ namespace UnityEngine
 {
 	public class AudioClip : Object
 	{
-		public float length = 1;
-		public AudioClip (string name) { this.name = name; }
+		public float length { get; private set; }
+		AudioClip () { }
+		public static AudioClip Create (string name, int lengthSamples, int channels, int frequency, bool stream) { return new AudioClip { name = name, length = (float)lengthSamples / frequency }; }
 	}
 
 	public class AudioListener : Behaviour

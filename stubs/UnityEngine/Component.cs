@@ -44,6 +44,7 @@ namespace UnityEngine
 
 		public void Invoke (string methodName, float time) { InvokeRepeating (methodName, time, -1f); }
 		public void InvokeRepeating (string methodName, float time, float repeatRate) { invokes.Add (new Engine.Invocation { method = methodName, due = Time.time + time, rate = repeatRate }); }
+		public void CancelInvoke (string methodName) { invokes.RemoveAll (i => i.method == methodName); }
 
 		public Coroutine StartCoroutine (IEnumerator routine)
 		{

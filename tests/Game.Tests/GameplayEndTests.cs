@@ -181,6 +181,13 @@ public class GameplayEndTests : World
 		Assert.Equal ("Level6", Level ());
 		Click ("btn_Close");
 		Assert.False (Shown ("LockedLevelSkip"));
+		// Short of coins, unlocking it opens the out-of-coins menu and skips no level.
+		Click ("btn_Skip");
+		Click ("btn_UnlockLevel");
+		Assert.True (Shown ("OutOfCoinsMenu") && Shown ("LevelFail"));
+		Assert.Equal ("Level6", Level ());
+		Assert.Equal (5, UserPrefs.currentLevel);
+		Click ("btn_Cancel");
 		Click ("btn_Upgrade");
 		Assert.Equal (1, Count ("PlayerSelectionMenu"));
 		Assert.Equal (0, Application.loadedLevel);

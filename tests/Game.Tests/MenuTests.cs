@@ -92,6 +92,10 @@ public class MenuTests : World
 		Assert.Equal (x - 2560, grid.anchoredPosition.x);
 		Click ("btn_Previous");
 		Assert.Equal (x - 1280, grid.anchoredPosition.x);
+		// Reloading the current menu replaces it.
+		MenuManager.Instance.ReloadCurrentMenu ();
+		Host.Frame ();
+		Assert.Equal ("MainMenu", Menus ());
 		NoErrors ();
 	}
 

@@ -147,6 +147,7 @@ public class RaceTests : World
 	{
 		UserPrefs.currentLevel = 1;
 		Load ();
+		Horse.transform.rotation = Quaternion.Euler (0, -20, 0);	// facing a little left of the track: the doors open all the same
 		Transform[] points = GameObject.Find ("PreviewPoints").transform.GetChild (1).Cast<Transform> ().ToArray ();
 		Transform cam = Camera.main.transform, stats = GameObject.Find ("Stats").transform;
 		Text count = Preview.CountDownText;
@@ -294,11 +295,28 @@ public class RaceTests : World
 	public void Swipe_JumpsOnlyUpwardWithinTheSidewaysVariance (float x, float y, float x2, float y2, bool jumps)
 	{
 		Race ();
+		var tutorial = new GameObject ("JumpTutorial(Clone)");	// level 1's jump tutorial: a jump ends it
 		Host.Drag (x, y, x2, y2);
+		Assert.Equal (jumps, tutorial == null);
 		Assert.Equal (jumps, Anim.GetBool ("Jump"));
 		Assert.Equal (jumps, !Horse.GetComponent<Rigidbody> ().useGravity);
 		Assert.Equal (jumps, Host.Log.Contains ("sound: NEIGHSOUND"));
 		Host.Wait (1.3f);
+		Assert.True (Horse.GetComponent<Rigidbody> ().useGravity);
+		NoErrors ();
+	}
+
+	[Fact]
+	public void Swipe_JumpsOnceHoweverLongTheFingerMovesOn ()
+	{
+		Race ();
+		try {
+			Host.FrameTime = 0.15f;	// a slow swipe: the finger moves on for 1.5 s
+			Host.Drag (640, 100, 640, 700);
+		} finally {
+			Host.FrameTime = 1 / 30f;
+		}
+		Assert.Single (Host.Log, "sound: NEIGHSOUND");
 		Assert.True (Horse.GetComponent<Rigidbody> ().useGravity);
 		NoErrors ();
 	}

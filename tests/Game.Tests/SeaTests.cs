@@ -161,6 +161,11 @@ public class SeaTests : World
 		Near (0, Vector3.Cross (moved, Quaternion.Euler (0, 60, 0) * Vector3.forward).magnitude);
 		Host.Drag (60, 60, 160, 60);
 		Assert.InRange (Yaw (player.transform), 70, 75);
+		// At the speed its parameters set, twice the default: twice as far.
+		player.GetComponent<PlayerController> ().IntializeParamters (20);
+		Vector3 at = player.transform.position;
+		Host.Drag (60, 60, 60, 160);
+		Near (2 * moved.magnitude, (player.transform.position - at).magnitude, 0.1f);
 		NoErrors ();
 	}
 

@@ -22,6 +22,7 @@ public class JumpOnSwipe : MonoBehaviour
     // Update is called once per frame
     void Update()
     {
+        bool jumped = false;
         if (Input.touches.Length > 0)
         {
             Touch t = Input.GetTouch(0);
@@ -41,9 +42,10 @@ public class JumpOnSwipe : MonoBehaviour
                     {
                         secondPressPos = new Vector2(t.position.x, t.position.y);
                         currentSwipe = secondPressPos - firstPressPos;
-                        if (currentSwipe.magnitude > MinSwipeDistance && currentSwipe.y > 0 && Mathf.Abs(currentSwipe.x) < SwipeAllowedVariance)
+                        if (trackSwipe && currentSwipe.magnitude > MinSwipeDistance && currentSwipe.y > 0 && Mathf.Abs(currentSwipe.x) < SwipeAllowedVariance)
                         {
                             jumpPlayer();
+                            jumped = true;
                             trackSwipe = false;
                         }
 
@@ -57,7 +59,7 @@ public class JumpOnSwipe : MonoBehaviour
         }
         if (UserPrefs.currentLevel == 0)
         {
-            if (trackSwipe)
+            if (jumped)
             {
                 if (GameObject.Find("JumpTutorial(Clone)") != null)
                 {

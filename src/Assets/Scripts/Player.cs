@@ -46,6 +46,7 @@ public class Player : MonoBehaviour
     {
         moveSpeedForward = speed;
         moveSpeedBackward = -speed * 0.4f;
+        moveSpeed = speed;
         turnSpeed = 65;
     }
 

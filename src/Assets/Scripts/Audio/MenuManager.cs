@@ -84,7 +84,7 @@ public class MenuManager : SingeltonBase<MenuManager> {
 		}
 		else
 		{
-			currentMenu = 0;
+			currentMenu = 1;
 			Instantiate(Resources.Load( "uGUIMenus/MainMenu"));
 			GameManager.Instance.ChangeState(GameManager.GameState.MAINMENU);
 		}
@@ -129,7 +129,7 @@ public class MenuManager : SingeltonBase<MenuManager> {
 
     public void ReloadCurrentMenu()
     {
-        Destroy(GameObject.FindWithTag(MenusArray[currentMenu - 1].name));
+        Destroy(GameObject.FindWithTag(MenusArray[currentMenu].name));
         Instantiate(MenusArray[currentMenu]);
     }
 

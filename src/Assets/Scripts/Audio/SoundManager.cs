@@ -32,7 +32,7 @@ public class SoundManager : SingeltonBase<SoundManager> {
 
 	AudioClip Clip (string name)
 	{
-		if (!clips.ContainsKey (name)) clips [name] = new AudioClip (name);
+		if (!clips.ContainsKey (name)) clips [name] = AudioClip.Create (name, 44100, 1, 44100, false);
 		return clips [name];
 	}
 

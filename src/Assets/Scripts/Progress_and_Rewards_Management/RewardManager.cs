@@ -39,7 +39,7 @@ public class RewardManager : SingletonForScripts<RewardManager> {
 		}
 		if (GameObject.FindWithTag ("MainMenu")) {
 			GameObject.FindWithTag ("MainMenu").GetComponent<LevelSelectionMenuListener> ().setLevelButtons ();
-		} else if (GameObject.FindWithTag ("LevelFail")) {
+		} else if (GameObject.FindWithTag ("LevelFail") && !GameObject.FindWithTag ("OutOfCoinsMenu")) {
 			GameObject.FindWithTag ("LevelFail").GetComponent<LevelFailListener> ().NextLevel ();
 		}
 

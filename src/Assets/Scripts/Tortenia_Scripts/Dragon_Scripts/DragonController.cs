@@ -293,7 +293,7 @@ public class DragonController : MonoBehaviour
             else
             {
                 float yForce = ((turnForcePercent - Mathf.Abs(hMove.y)) * DragonModel.mass);
-                DragonModel.AddTorque(0, yForce, 0);
+                DragonModel.AddRelativeTorque(0, yForce, 0);
             }
         }
         if (joystick.position.x < -0.5f && UserPrefs.currentLevel != 0)
@@ -664,6 +664,7 @@ public class DragonController : MonoBehaviour
         if (IsLanding)
         {
             ModelAnimationController.DragonAimation = DragonAnimationCotroller.AnimStates.landDeath;
+            isDead = true;
             ModelAnimationController.ChnageAnimation();
         }
         else

@@ -59,7 +59,7 @@ public class AutoRotator : MonoBehaviour
 
     void OnTriggerExit(Collider collide)
     {
-        if (collide.CompareTag("OuterWall"))
+        if (collide.CompareTag("OuterWall") || collide.CompareTag("InnerWall"))
         {
             OuterTrigger = false;
 

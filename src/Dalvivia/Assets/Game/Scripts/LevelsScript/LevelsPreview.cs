@@ -178,6 +178,7 @@ public class LevelsPreview : MonoBehaviour
     /// </summary>
     public void SkipButton()
     {
+        CancelInvoke("PlayPreviewFunction");
         PlayPreview = false;
         ButtonSkip.interactable = false;
         ButtonSkip.GetComponent<Image>().enabled = false;

@@ -266,7 +266,7 @@ public class PreviewingLevels : MonoBehaviour
             tapControl.enabled = true;
         }
         Invoke("EnableControls", 0.8f);
-        StopCoroutine(TypingDescription());
+        StopAllCoroutines();
     }
 
     private void EnableControls()
@@ -292,7 +292,7 @@ public class PreviewingLevels : MonoBehaviour
             Joystick.GetComponent<EasyMobileJoystick>().enableJoyStick = false;
         }
 
-        if (UserPrefs.currentLevel == 2 && Variables.currentModeType == Variables.ModeType.CAREERMODE)
+        else if (UserPrefs.currentLevel == 2 && Variables.currentModeType == Variables.ModeType.CAREERMODE)
         {
             joystickBackground.enabled = false;
             joystickCursor.enabled = false;

@@ -25,7 +25,7 @@ public class StableDoors : MonoBehaviour
     {
         if (openDoor)
         {
-            if (PlayerYAngle >= -50f && PlayerYAngle <= 50f)
+            if (PlayerYAngle >= 310f || PlayerYAngle <= 50f)
             {
                 transform.rotation = Quaternion.Lerp(transform.rotation, Quaternion.Euler(0, Angle, 0), Time.deltaTime * (6));
             }

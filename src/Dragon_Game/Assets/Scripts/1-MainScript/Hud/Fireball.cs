@@ -158,13 +158,13 @@ public class FireballObject : MonoBehaviour
             Destroy(gameObject);
         }
 
-        if (collision.gameObject.CompareTag("CastleGround") && !previewingLevels.RunningModeVillagers && UserPrefs.currentLevel == 8 || UserPrefs.currentLevel == 17 || Variables.currentModeType == Variables.ModeType.FREEMODE)
+        if (collision.gameObject.CompareTag("CastleGround") && !previewingLevels.RunningModeVillagers && (UserPrefs.currentLevel == 8 || UserPrefs.currentLevel == 17 || Variables.currentModeType == Variables.ModeType.FREEMODE))
         {
             previewingLevels.RunningModeVillagers = true;
 
             refObj.HumansRunningMode();
         }
-        else if (collision.gameObject.CompareTag("ground") && !previewingLevels.RunningModeVillagers && UserPrefs.currentLevel == 2 || (UserPrefs.currentLevel == 3 && Variables.currentModeType == Variables.ModeType.CAREERMODE))
+        else if (collision.gameObject.CompareTag("ground") && !previewingLevels.RunningModeVillagers && (UserPrefs.currentLevel == 2 || (UserPrefs.currentLevel == 3 && Variables.currentModeType == Variables.ModeType.CAREERMODE)))
         {
             previewingLevels.RunningModeVillagers = true;
 
