@@ -4,7 +4,7 @@ using UnityEngine.UI;
 using Xunit;
 using Object = UnityEngine.Object;
 
-// The end of a level and the HUD around play (G7–G12), from the gameplay scene's start as the menus reach it
+// The end of a level and the HUD around play, from the gameplay scene's start as the menus reach it
 // (Play.Start), driven as a player drives it: buttons, taps, the joystick, the Lift axis, the throttle and Escape.
 public class GameplayEndTests : World
 {
@@ -104,7 +104,7 @@ public class GameplayEndTests : World
 	static float[] Stars () => new[] { "LeftStar", "MiddleStar", "RightStar" }.Select (s => Get<Image> (s).fillAmount).ToArray ();
 
 	[Fact]
-	public void G7_MissionComplete_LastKillShowsStarsByTimeKeepsTheBestUnlocksFromTheHighestLevelAndGoesOn ()
+	public void MissionComplete_LastKillShowsStarsByTimeKeepsTheBestUnlocksFromTheHighestLevelAndGoesOn ()
 	{
 		Saved (unlocked: 5);
 		Play.Start (5);
@@ -136,7 +136,7 @@ public class GameplayEndTests : World
 	}
 
 	[Fact]
-	public void G7_LastLevel_OnlyItsArchersCount_HidesNextAndUnlocksNoFurther ()
+	public void LastLevel_OnlyItsArchersCount_HidesNextAndUnlocksNoFurther ()
 	{
 		Saved (unlocked: 18);
 		Play.Start (18);
@@ -156,7 +156,7 @@ public class GameplayEndTests : World
 	}
 
 	[Fact]
-	public void G8_LevelFail_RetryReloadsSkipGoesOnOrOffersTheLockedLevelUpgradeAndHomeLeave ()
+	public void LevelFail_RetryReloadsSkipGoesOnOrOffersTheLockedLevelUpgradeAndHomeLeave ()
 	{
 		Saved (unlocked: 6);
 		Play.Start (5);
@@ -202,7 +202,7 @@ public class GameplayEndTests : World
 	}
 
 	[Fact]
-	public void G8_DyingAsTheLastTargetsFall_EndsTheLevelOnceAsCompleted ()
+	public void DyingAsTheLastTargetsFall_EndsTheLevelOnceAsCompleted ()
 	{
 		Saved (unlocked: 2);
 		Play.Start (2);
@@ -224,7 +224,7 @@ public class GameplayEndTests : World
 	}
 
 	[Fact]
-	public void G9_Pause_FreezesAndMutesWithTheObjective_ResumeRestartHomeAndSavedToggles ()
+	public void Pause_FreezesAndMutesWithTheObjective_ResumeRestartHomeAndSavedToggles ()
 	{
 		Play.Start (4);
 		SoundManager sound = SoundManager.Instance;
@@ -288,7 +288,7 @@ public class GameplayEndTests : World
 	}
 
 	[Fact]
-	public void G10_CameraButton_CyclesTheEightAnglesAroundTheDragon ()
+	public void CameraButton_CyclesTheEightAnglesAroundTheDragon ()
 	{
 		Play.Start (4);
 		Descend ();
@@ -312,7 +312,7 @@ public class GameplayEndTests : World
 	}
 
 	[Fact]
-	public void G11_Tutorials_ThrottleJoystickAndTapOnLevel1_LandingAndBreathOnLevel2_GlideOnLevel3 ()
+	public void Tutorials_ThrottleJoystickAndTapOnLevel1_LandingAndBreathOnLevel2_GlideOnLevel3 ()
 	{
 		// Level 1: drag the throttle up, then the joystick, then tap to fire.
 		Play.Start (1);
@@ -380,7 +380,7 @@ public class GameplayEndTests : World
 	}
 
 	[Fact]
-	public void G12_HudExtras_ReticleOverTheGroundAhead_FpsCounter_ScorePanelShownAndHidden ()
+	public void HudExtras_ReticleOverTheGroundAhead_FpsCounter_ScorePanelShownAndHidden ()
 	{
 		Play.Start (1);
 		Transform dragon = Play.Dragon.transform, reticle = GameObject.Find ("AimReticle").transform;

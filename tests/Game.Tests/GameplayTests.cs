@@ -6,7 +6,7 @@ using UnityEngine.UI;
 using Xunit;
 using Object = UnityEngine.Object;
 
-// Dragon play (G1–G6) from the gameplay scene's start as the menus reach it (Play), driven as a player drives it:
+// Dragon play from the gameplay scene's start as the menus reach it (Play), driven as a player drives it:
 // the joystick (a drag held on its corner), the Lift axis, taps on the world, HUD buttons and keys.
 public class GameplayTests : World
 {
@@ -49,7 +49,7 @@ public class GameplayTests : World
 	}
 
 	[Fact]
-	public void G1_LevelStart_PlacesTheLevelPreviewsItsTargetTypesItsLineThenSkipTurnsPlayOn ()
+	public void LevelStart_PlacesTheLevelPreviewsItsTargetTypesItsLineThenSkipTurnsPlayOn ()
 	{
 		Play.Preview (4);
 		Assert.NotNull (GameObject.Find ("Level4(Clone)"));
@@ -77,7 +77,7 @@ public class GameplayTests : World
 	}
 
 	[Fact]
-	public void G1_Survival_PlacesTheFreeModeDataWithItsLineAndTurnsTappingOn ()
+	public void Survival_PlacesTheFreeModeDataWithItsLineAndTurnsTappingOn ()
 	{
 		Play.Preview (0, survival: true);
 		Assert.NotNull (GameObject.Find ("FreeModeData(Clone)"));
@@ -89,7 +89,7 @@ public class GameplayTests : World
 	}
 
 	[Fact]
-	public void G2_Flight_JoystickTiltsSpeedsAndTurnsLiftClimbsAndLandsJoystickWalksCameraFollowsWallShakesIt ()
+	public void Flight_JoystickTiltsSpeedsAndTurnsLiftClimbsAndLandsJoystickWalksCameraFollowsWallShakesIt ()
 	{
 		Play.Start (2);
 		SmoothFollow follow = Camera.main.GetComponent<SmoothFollow> ();
@@ -135,7 +135,7 @@ public class GameplayTests : World
 	}
 
 	[Fact]
-	public void G3_Fireball_TapBreathesOneAtTheTappedTargetGroundExplodesAndSetsVillagersRunningFireButtonThrowsAhead ()
+	public void Fireball_TapBreathesOneAtTheTappedTargetGroundExplodesAndSetsVillagersRunningFireButtonThrowsAhead ()
 	{
 		Play.Start (4);
 		Descend ();
@@ -168,7 +168,7 @@ public class GameplayTests : World
 	}
 
 	[Fact]
-	public void G3_Fireball_AtAnEnemyDragonBurnsItAndShowsItOnTheEnemyBar ()
+	public void Fireball_AtAnEnemyDragonBurnsItAndShowsItOnTheEnemyBar ()
 	{
 		Play.Start (7);
 		Host.Wait (4);	// up to its hovering height, the enemies' height
@@ -182,7 +182,7 @@ public class GameplayTests : World
 	}
 
 	[Fact]
-	public void G4_LandAttack_LandedTheButtonBreathesFireThatHurtsTheMonsterInFront ()
+	public void LandAttack_LandedTheButtonBreathesFireThatHurtsTheMonsterInFront ()
 	{
 		Play.Start (5);
 		Land ();
@@ -214,7 +214,7 @@ public class GameplayTests : World
 	}
 
 	[Fact]
-	public void G5_Grab_DoubleTapFliesToTheHumanInACinematicViewFlyAttackGrabsAndKillsIt ()
+	public void Grab_DoubleTapFliesToTheHumanInACinematicViewFlyAttackGrabsAndKillsIt ()
 	{
 		Play.Start (4);
 		Descend ();
@@ -240,7 +240,7 @@ public class GameplayTests : World
 	}
 
 	[Fact]
-	public void G5_PickUp_NextToAHumanTheHudButtonHandsTheDragonToItsAI ()
+	public void PickUp_NextToAHumanTheHudButtonHandsTheDragonToItsAI ()
 	{
 		Play.Start (4);
 		Land ();
@@ -273,7 +273,7 @@ public class GameplayTests : World
 	}
 
 	[Fact]
-	public void G6_Health_MonstersInRangeHurtTheDragonAtZeroItDiesTheyStopAndTheFailMenuFollows ()
+	public void Health_MonstersInRangeHurtTheDragonAtZeroItDiesTheyStopAndTheFailMenuFollows ()
 	{
 		DieByMonsters (survival: false);
 		Host.Wait (1);

@@ -4,7 +4,7 @@ using UnityEngine.UI;
 using Xunit;
 using Object = UnityEngine.Object;
 
-// The menus (M1–M9) from the menu scene as the example builds it, driven by buttons and keys as a player would.
+// The menus from the menu scene as the example builds it, driven by buttons and keys as a player would.
 public class MenuTests : World
 {
 	// The menus and popups on screen: each root canvas's prefab name, in order.
@@ -51,7 +51,7 @@ public class MenuTests : World
 	}
 
 	[Fact]
-	public void M1_Start_OneModeMenuWithSavedCoinsLockedSurvivalMusicAndAnimations ()
+	public void Start_OneModeMenuWithSavedCoinsLockedSurvivalMusicAndAnimations ()
 	{
 		Saved (unlocked: 1, coins: 750);
 		Start ();
@@ -69,7 +69,7 @@ public class MenuTests : World
 	}
 
 	[Fact]
-	public void M2_Career_MainMenuShowsSavedStarsLocksGlowCoinsAndPagesTheGrid ()
+	public void Career_MainMenuShowsSavedStarsLocksGlowCoinsAndPagesTheGrid ()
 	{
 		Saved (unlocked: 8, coins: 1200, level: 7, stars: new[] { 3, 1, 2 });
 		Career ();
@@ -100,7 +100,7 @@ public class MenuTests : World
 	}
 
 	[Fact]
-	public void M3_ChooseLevel_ObjectivePopupCancelOrBeginToPlayerSelection ()
+	public void ChooseLevel_ObjectivePopupCancelOrBeginToPlayerSelection ()
 	{
 		Saved (unlocked: 5);
 		Career ();
@@ -121,7 +121,7 @@ public class MenuTests : World
 	}
 
 	[Fact]
-	public void M4_PlayerSelection_ShowsStatsAndLock_BackReturns_PlayLoadsTheChosenLevel ()
+	public void PlayerSelection_ShowsStatsAndLock_BackReturns_PlayLoadsTheChosenLevel ()
 	{
 		Saved (unlocked: 3);
 		Career ();
@@ -145,7 +145,7 @@ public class MenuTests : World
 	}
 
 	[Fact]
-	public void M5_Survival_LockedAsksForVideo_CancelCloses_WatchingUnlocksAndMovesOn ()
+	public void Survival_LockedAsksForVideo_CancelCloses_WatchingUnlocksAndMovesOn ()
 	{
 		Start ();
 		Click ("btn_Survival");
@@ -170,7 +170,7 @@ public class MenuTests : World
 	}
 
 	[Fact]
-	public void M6_FreeCoins_RewardedVideoAdds200SavedAndShown ()
+	public void FreeCoins_RewardedVideoAdds200SavedAndShown ()
 	{
 		Saved (unlocked: 1, coins: 50);
 		Career ();
@@ -182,7 +182,7 @@ public class MenuTests : World
 	}
 
 	[Fact]
-	public void M7_Store_ShowsCoinsAndGems_BackReturnsWhereItCameFrom ()
+	public void Store_ShowsCoinsAndGems_BackReturnsWhereItCameFrom ()
 	{
 		Saved (unlocked: 1, coins: 300);
 		Career ();
@@ -199,7 +199,7 @@ public class MenuTests : World
 	}
 
 	[Fact]
-	public void M8_SettingsTogglesSaved_SocialLinksOpen_TwitterLogsInThenTweets ()
+	public void SettingsTogglesSaved_SocialLinksOpen_TwitterLogsInThenTweets ()
 	{
 		Start ();
 		Click ("btn_Settings");
@@ -238,7 +238,7 @@ public class MenuTests : World
 	}
 
 	[Fact]
-	public void M9_Escape_ClosesTheTopPopupOrGoesBack_QuitsFromModeSelection ()
+	public void Escape_ClosesTheTopPopupOrGoesBack_QuitsFromModeSelection ()
 	{
 		Saved (unlocked: 1);
 		Career ();

@@ -1,7 +1,7 @@
 using UnityEngine;
 using Xunit;
 
-// A gameplay level started as the menus start it (M4): the menu scene first (its manager is kept),
+// A gameplay level started as the menus start it (Play on the player selection menu): the menu scene first (its manager is kept),
 // then what the level and mode menus set, then the gameplay scene; Skip ends the preview.
 static class Play
 {

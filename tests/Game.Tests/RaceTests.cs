@@ -5,7 +5,7 @@ using UnityEngine;
 using UnityEngine.UI;
 using Xunit;
 
-// The horse race (R1–R3): its components in a scene built as Unity would hold it.
+// The horse race: its components in a scene built as Unity would hold it.
 public class RaceTests : World
 {
 	static GameObject Go (string name, GameObject parent = null, string tag = "Untagged", float x = 0, float y = 0, float z = 0)
@@ -143,7 +143,7 @@ public class RaceTests : World
 	[Theory]
 	[InlineData (false)]
 	[InlineData (true)]
-	public void R1_Preview_FliesThePointsCountsDownAndStartsTheRace (bool skip)
+	public void Preview_FliesThePointsCountsDownAndStartsTheRace (bool skip)
 	{
 		UserPrefs.currentLevel = 1;
 		Load ();
@@ -184,7 +184,7 @@ public class RaceTests : World
 	}
 
 	[Fact]
-	public void R2_Running_ForwardSteeredByTiltFromCalibrationAndTheSensitivityBarSlowedByAIHorses ()
+	public void Running_ForwardSteeredByTiltFromCalibrationAndTheSensitivityBarSlowedByAIHorses ()
 	{
 		Input.SetAcceleration (new Vector3 (0.3f, 0, 0));
 		Race ();
@@ -228,7 +228,7 @@ public class RaceTests : World
 	}
 
 	[Fact]
-	public void R3_Finish_FirstAcrossWinsInSlowMotionThenWallsTurnTheHorse ()
+	public void Finish_FirstAcrossWinsInSlowMotionThenWallsTurnTheHorse ()
 	{
 		Race ();
 		Until (() => Controller.LevelComplete);

@@ -6,7 +6,7 @@ using Xunit;
 // The sea game's ally script as it drives NPCAlly: it swims while NPCManager has activated it.
 public class SeaAlly : NPCAlly { void Update () { if (isActive) navigate (); } }
 
-// Jobs S1–S3 (the sea game's scripts) on scenes built here as the sea scenes hold them.
+// The sea game's scripts on scenes built here as the sea scenes hold them.
 public class SeaTests : World
 {
 	static GameObject Obj (string name, Vector3 at, Transform parent = null, string tag = "Untagged")
@@ -41,7 +41,7 @@ public class SeaTests : World
 	static void Near (float expected, float actual, float within = 0.01f) => Assert.InRange (actual, expected - within, expected + within);
 
 	[Fact]
-	public void S1_NpcsNearThePlayerAreActivatedAndSwim_FarOnesWait_FishGroupsKeepAnimatorsOff ()
+	public void NpcsNearThePlayerAreActivatedAndSwim_FarOnesWait_FishGroupsKeepAnimatorsOff ()
 	{
 		Obj ("Mermaid", Vector3.zero, tag: "Player");
 		var dolphin = Npc<SeaAlly> ("Dolphin", new Vector3 (0, 0, 149), false);
@@ -126,7 +126,7 @@ public class SeaTests : World
 	}
 
 	[Fact]
-	public void S2_ChosenPlayerSpawnsAtTheLevelsPointAndSwimsWithTheJoystick ()
+	public void ChosenPlayerSpawnsAtTheLevelsPointAndSwimsWithTheJoystick ()
 	{
 		UserPrefs.playerID = 1;
 		UserPrefs.currentLevel = 2;
@@ -198,7 +198,7 @@ public class SeaTests : World
 	}
 
 	[Fact]
-	public void S3_QuestCompleteMenuButtons_RestartLevelsCalibrationTakesTheTiltOnceCounts321AndCloses ()
+	public void QuestCompleteMenuButtons_RestartLevelsCalibrationTakesTheTiltOnceCounts321AndCloses ()
 	{
 		Host.RegisterScene ("SeaLevel", 2, SeaLevel);
 		var manager = Obj ("Manager", Vector3.zero).AddComponent<GameManager> ();
