@@ -130,7 +130,7 @@ public static class Scenes
 		capsule.direction = 2;
 		var flyCollider = Sphere (dragon, 5, true);
 		var control = dragon.AddComponent<DragonController> ();
-		var animation = dragon.AddComponent<DragonAnimationCotroller> ();
+		var animation = dragon.AddComponent<DragonAnimationController> ();
 		var animator = animation.DragonAnimatior = dragon.AddComponent<Animator> ();
 		animation.dragonController = control;
 		control.DragonModel = body;

@@ -299,15 +299,15 @@ public class EventHandler : MonoBehaviour
             switch (random)
             {
                 case 0:
-                    dragonController.ModelAnimationController.DragonAimation = DragonAnimationCotroller.AnimStates.landBreath;
+                    dragonController.ModelAnimationController.DragonAimation = DragonAnimationController.AnimStates.landBreath;
                     dragonController.ModelAnimationController.ChnageAnimation();
                     break;
                 case 1:
-                    dragonController.ModelAnimationController.DragonAimation = DragonAnimationCotroller.AnimStates.landBreath1;
+                    dragonController.ModelAnimationController.DragonAimation = DragonAnimationController.AnimStates.landBreath1;
                     dragonController.ModelAnimationController.ChnageAnimation();
                     break;
                 case 2:
-                    dragonController.ModelAnimationController.DragonAimation = DragonAnimationCotroller.AnimStates.landBreath2;
+                    dragonController.ModelAnimationController.DragonAimation = DragonAnimationController.AnimStates.landBreath2;
                     dragonController.ModelAnimationController.ChnageAnimation();
                     break;
             }

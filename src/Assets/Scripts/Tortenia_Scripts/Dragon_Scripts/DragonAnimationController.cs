@@ -2,7 +2,7 @@ using UnityEngine;
 using RAIN.Minds;
 using RAIN.Entities;
 
-public class DragonAnimationCotroller : MonoBehaviour 
+public class DragonAnimationController : MonoBehaviour 
 {
 
 	public enum AnimStates

@@ -43,7 +43,7 @@ public class DragonController : MonoBehaviour
 
     public Rigidbody DragonModel;
 
-    public DragonAnimationCotroller ModelAnimationController;
+    public DragonAnimationController ModelAnimationController;
     CharacterController controller;
     private Collider[] enemyCollider;
 
@@ -178,11 +178,11 @@ public class DragonController : MonoBehaviour
             {
                 if (isFlaying)
                 {
-                    ModelAnimationController.DragonAimation = DragonAnimationCotroller.AnimStates.fly;
+                    ModelAnimationController.DragonAimation = DragonAnimationController.AnimStates.fly;
                 }
                 else
                 {
-                    ModelAnimationController.DragonAimation = DragonAnimationCotroller.AnimStates.walk;
+                    ModelAnimationController.DragonAimation = DragonAnimationController.AnimStates.walk;
                 }
                 ModelAnimationController.ChnageAnimation();
             }
@@ -408,7 +408,7 @@ public class DragonController : MonoBehaviour
         {
             transform.position = Vector3.MoveTowards(transform.position, targetToGrab.position, Time.deltaTime * 30);
             UtilityFunctions.lookAtTarget(transform, targetToGrab, 10);
-            ModelAnimationController.DragonAimation = DragonAnimationCotroller.AnimStates.fly;
+            ModelAnimationController.DragonAimation = DragonAnimationController.AnimStates.fly;
             ModelAnimationController.ChnageAnimation();
             if (Vector3.Distance(transform.position, targetToGrab.position) < 20f&!isAttackAnimationPlayed)
             {
@@ -416,7 +416,7 @@ public class DragonController : MonoBehaviour
 				Time.timeScale = 0.6f;
 
                 ModelAnimationController.resetAllstates();
-                ModelAnimationController.DragonAimation = DragonAnimationCotroller.AnimStates.flyattack;
+                ModelAnimationController.DragonAimation = DragonAnimationController.AnimStates.flyattack;
                 ModelAnimationController.ChnageAnimation();
                 SingletonForScripts<CameraPositionController>.Instance.ResetCamera();
             }
@@ -486,7 +486,7 @@ public class DragonController : MonoBehaviour
             {
                 if (ModelAnimationController.DragonAnimatior.GetBool("flyingDeath"))
                 {
-                    ModelAnimationController.DragonAimation = DragonAnimationCotroller.AnimStates.fallToGround;
+                    ModelAnimationController.DragonAimation = DragonAnimationController.AnimStates.fallToGround;
                     ModelAnimationController.ChnageAnimation();
                 }
                 else
@@ -640,19 +640,19 @@ public class DragonController : MonoBehaviour
         ModelAnimationController.resetAllstates();
         if (DragonModel.velocity.magnitude >= 1 && DragonModel.velocity.magnitude < GlideChangeValue && isFlaying && CrossPlatformInputManager.GetAxis("Lift") >= 0)
         {
-            ModelAnimationController.DragonAimation = DragonAnimationCotroller.AnimStates.fly;
+            ModelAnimationController.DragonAimation = DragonAnimationController.AnimStates.fly;
         }
         else if (isFlaying && FlyForce > 0 && !isLanding)
         {
-            ModelAnimationController.DragonAimation = DragonAnimationCotroller.AnimStates.takeoff;
+            ModelAnimationController.DragonAimation = DragonAnimationController.AnimStates.takeoff;
         }
         else if (!isFlaying && DragonModel.velocity.magnitude < 0.25f && isLanding)
         {
-            ModelAnimationController.DragonAimation = DragonAnimationCotroller.AnimStates.idle;
+            ModelAnimationController.DragonAimation = DragonAnimationController.AnimStates.idle;
         }
         else if (!isFlaying && DragonModel.velocity.magnitude > 0 && isLanding && !IsOnGround)
         {
-            ModelAnimationController.DragonAimation = DragonAnimationCotroller.AnimStates.walk;
+            ModelAnimationController.DragonAimation = DragonAnimationController.AnimStates.walk;
         }
 
         ModelAnimationController.ChnageAnimation();
@@ -663,13 +663,13 @@ public class DragonController : MonoBehaviour
         SingeltonBase<GameManager>.Instance.ChangeState(GameManager.SoundState.PLAYERDEATHSOUND);
         if (IsLanding)
         {
-            ModelAnimationController.DragonAimation = DragonAnimationCotroller.AnimStates.landDeath;
+            ModelAnimationController.DragonAimation = DragonAnimationController.AnimStates.landDeath;
             isDead = true;
             ModelAnimationController.ChnageAnimation();
         }
         else
         {
-            ModelAnimationController.DragonAimation = DragonAnimationCotroller.AnimStates.flyingDeath;
+            ModelAnimationController.DragonAimation = DragonAnimationController.AnimStates.flyingDeath;
             DragonModel.useGravity = true;
             isDead = true;
             ModelAnimationController.ChnageAnimation();

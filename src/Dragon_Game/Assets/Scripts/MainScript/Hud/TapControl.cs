@@ -23,7 +23,7 @@ public class TapControl : MonoBehaviour
 	
     private EasyMobileJoystick joystick;
 
-    public DragonAnimationCotroller dragonAnimationController;
+    public DragonAnimationController dragonAnimationController;
     public DragonController dragonController;
 
 	
@@ -123,7 +123,7 @@ public class TapControl : MonoBehaviour
 
                 CoolDownTimer = coolDownValue;
 
-                dragonAnimationController.DragonAimation = DragonAnimationCotroller.AnimStates.firebreath;
+                dragonAnimationController.DragonAimation = DragonAnimationController.AnimStates.firebreath;
                 dragonAnimationController.ChnageAnimation();
 
             }
