@@ -23,7 +23,7 @@ public class GameplayTests : World
 	static void Land ()
 	{
 		Input.SetAxis ("Lift", -1);
-		for (int i = 0; i < 60 && Dragon.IsFlaying; i++) Host.Wait (0.5f);
+		for (int i = 0; i < 60 && Dragon.IsFlying; i++) Host.Wait (0.5f);
 		Input.SetAxis ("Lift", 0);
 		Host.Wait (1.5f);
 		Assert.True (Dragon.IsLanding, "the dragon never landed");
@@ -119,7 +119,7 @@ public class GameplayTests : World
 		Input.SetAxis ("Lift", 1);
 		Host.Wait (2);
 		Assert.True (Dragon.transform.position.y > y + 3, "no climb");
-		Assert.True (Dragon.IsFlaying);
+		Assert.True (Dragon.IsFlying);
 		Land ();
 		Assert.Equal ("idle", State);
 		Vector3 at = Dragon.transform.position;
@@ -128,7 +128,7 @@ public class GameplayTests : World
 		Assert.True (Dragon.IsLanding && (Dragon.transform.position - at).magnitude > 3, "no walk");
 		Input.SetAxis ("Lift", 1);
 		Host.Wait (1);
-		Assert.True (Dragon.IsFlaying && Dragon.transform.position.y > 3, "no take-off");
+		Assert.True (Dragon.IsFlying && Dragon.transform.position.y > 3, "no take-off");
 		Assert.Contains (State, new[] { "takeoff", "fly" });
 
 		NoErrors ();

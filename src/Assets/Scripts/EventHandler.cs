@@ -12,8 +12,8 @@ public class EventHandler : MonoBehaviour
 
 
     private PlayerDetection[] allAIPlayersUsingPlayerDetection;
-    private AIRig[] SkeltonMonstersAI;
-    private GameObject[] SkeltonMosnters;
+    private AIRig[] SkeletonMonstersAI;
+    private GameObject[] SkeletonMonsters;
 
     //for enemy image in  enemy health bar
     public Sprite[] enemyImages;
@@ -108,7 +108,7 @@ public class EventHandler : MonoBehaviour
         Invoke("getPlayer", 0.01f);
         Invoke("DisbaleAfterSec", 0.5f);
 
-        GetSkeltonMonsterAI();
+        GetSkeletonMonsterAI();
     }
 
     void getPlayer()
@@ -167,7 +167,7 @@ public class EventHandler : MonoBehaviour
             OnFireClick();
         }
 
-        if (dragonController.IsLanding == true && !dragonController.IsFlaying)
+        if (dragonController.IsLanding == true && !dragonController.IsFlying)
         {
 
             if (!isAttackBtnManipulated)
@@ -300,15 +300,15 @@ public class EventHandler : MonoBehaviour
             {
                 case 0:
                     dragonController.ModelAnimationController.DragonAimation = DragonAnimationController.AnimStates.landBreath;
-                    dragonController.ModelAnimationController.ChnageAnimation();
+                    dragonController.ModelAnimationController.ChangeAnimation();
                     break;
                 case 1:
                     dragonController.ModelAnimationController.DragonAimation = DragonAnimationController.AnimStates.landBreath1;
-                    dragonController.ModelAnimationController.ChnageAnimation();
+                    dragonController.ModelAnimationController.ChangeAnimation();
                     break;
                 case 2:
                     dragonController.ModelAnimationController.DragonAimation = DragonAnimationController.AnimStates.landBreath2;
-                    dragonController.ModelAnimationController.ChnageAnimation();
+                    dragonController.ModelAnimationController.ChangeAnimation();
                     break;
             }
             previousRandom = random;
@@ -416,7 +416,7 @@ public class EventHandler : MonoBehaviour
 
     //used when skeltonMonster is dyying
     // de- activating is attach class of skelton monster 
-    public void DisbaleAttack()
+    public void DisableAttack()
     {
         allAIPlayersUsingPlayerDetection = FindObjectsOfType<PlayerDetection>();
         for (int i = 0; i < allAIPlayersUsingPlayerDetection.Length; i++)
@@ -427,33 +427,33 @@ public class EventHandler : MonoBehaviour
                 allAIPlayersUsingPlayerDetection[i].GetComponent<SphereCollider>().radius = 0;
             }
         }
-        for (int i = 0; i < SkeltonMonstersAI.Length; i++)
+        for (int i = 0; i < SkeletonMonstersAI.Length; i++)
         {
-            SkeltonMonstersAI[i].AI.Senses.GetSensor("Eye").IsActive = false;
-            SkeltonMonstersAI[i].AI.WorkingMemory.SetItem<GameObject>("Attack", null);
+            SkeletonMonstersAI[i].AI.Senses.GetSensor("Eye").IsActive = false;
+            SkeletonMonstersAI[i].AI.WorkingMemory.SetItem<GameObject>("Attack", null);
 
         }
 
     }
     //used to get monsterSkeleton AIRIG
-    private void GetSkeltonMonsterAI()
+    private void GetSkeletonMonsterAI()
     {
-        SkeltonMosnters = GameObject.FindGameObjectsWithTag("Monster"); // monster tagged
-        for (int i = 0; i < SkeltonMosnters.Length; i++) // checks how many AI rigs are there in the monsters
+        SkeletonMonsters = GameObject.FindGameObjectsWithTag("Monster"); // monster tagged
+        for (int i = 0; i < SkeletonMonsters.Length; i++) // checks how many AI rigs are there in the monsters
         {
-            if (SkeltonMosnters[i].GetComponentInChildren<AIRig>()) // check AIrig
+            if (SkeletonMonsters[i].GetComponentInChildren<AIRig>()) // check AIrig
             {
                 j++;
             }
         }
-        SkeltonMonstersAI = new AIRig[j];   // initializing with  length
+        SkeletonMonstersAI = new AIRig[j];   // initializing with  length
         j = 0;
 
-        for (int i = 0; i < SkeltonMosnters.Length; i++)   //monters tagged
+        for (int i = 0; i < SkeletonMonsters.Length; i++)   //monters tagged
         {
-            if (SkeltonMosnters[i].GetComponentInChildren<AIRig>())
+            if (SkeletonMonsters[i].GetComponentInChildren<AIRig>())
             {
-                SkeltonMonstersAI[j] = SkeltonMosnters[i].GetComponentInChildren<AIRig>();
+                SkeletonMonstersAI[j] = SkeletonMonsters[i].GetComponentInChildren<AIRig>();
 
                 j++;
             }

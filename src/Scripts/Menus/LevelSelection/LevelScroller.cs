@@ -9,19 +9,19 @@ public class LevelScroller : MonoBehaviour {
 	{  
 	   UserPrefs.Load();
 
-		int currnetLevel=UserPrefs.currentLevel;
-		if(currnetLevel>=0 && currnetLevel<5)
+		int currentLevel=UserPrefs.currentLevel;
+		if(currentLevel>=0 && currentLevel<5)
 		{
 			levelContainer.localPosition=new Vector3(1353,97,23);
 		}
-		else if(currnetLevel>=5 && currnetLevel<10)
+		else if(currentLevel>=5 && currentLevel<10)
 		{
 			levelContainer.localPosition=new Vector3(326,97,23);
-		}else if(currnetLevel>=10 && currnetLevel<15)
+		}else if(currentLevel>=10 && currentLevel<15)
 		{
 			levelContainer.localPosition=new Vector3(-726,97,23);
 		}
-		else if(currnetLevel>=15)
+		else if(currentLevel>=15)
 		{
 			levelContainer.localPosition=new Vector3(-1353,97,23);
 		}

@@ -26,7 +26,7 @@ public class SubMenuManager : SingeltonBase<SubMenuManager> {
     /// <param name="currentGameState">Current game state.</param>
 	public void SwitchMenu(GameManager.GameState currentGameState) 
 	{	
-        DestoryPreviousMenu(SingeltonBase<GameManager>.Instance.GetPreviousGameState());
+        DestroyPreviousMenu(SingeltonBase<GameManager>.Instance.GetPreviousGameState());
         
 		switch(currentGameState)
 		{
@@ -112,7 +112,7 @@ public class SubMenuManager : SingeltonBase<SubMenuManager> {
 			break;
 		}
 	}
-	public void DestoryPreviousMenu(GameManager.GameState previousGameState)
+	public void DestroyPreviousMenu(GameManager.GameState previousGameState)
 	{
 		switch(previousGameState)
 		{

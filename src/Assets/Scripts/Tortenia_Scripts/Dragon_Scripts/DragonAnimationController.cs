@@ -38,7 +38,7 @@ public class DragonAnimationController : MonoBehaviour
 		DragonAimation = AnimStates.idle;
 	}
 
-	public void ChnageAnimation()
+	public void ChangeAnimation()
 	{
 
 		switch (DragonAimation) 

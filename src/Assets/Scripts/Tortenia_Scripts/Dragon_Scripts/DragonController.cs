@@ -32,9 +32,9 @@ public class DragonController : MonoBehaviour
 	#endregion Private Variables
 	#region public Variables
 
-    public bool IsFlaying
+    public bool IsFlying
     {
-        get { return isFlaying; }
+        get { return isFlying; }
     }
     public bool IsLanding
     {
@@ -63,7 +63,7 @@ public class DragonController : MonoBehaviour
     Refrences refObj;
     public float topWalkSpeed;
 
-    bool isFlaying;
+    bool isFlying;
     bool isLanding;
     [HideInInspector]
     public bool IsOnGround;
@@ -111,7 +111,7 @@ public class DragonController : MonoBehaviour
         follow = Camera.main.GetComponent<SmoothFollow>();
         joystick = GameObject.FindGameObjectWithTag("Joystick").GetComponent<EasyMobileJoystick>();
 
-        isFlaying = true;
+        isFlying = true;
         isLanding = false;
 
         FlyForce = 60;
@@ -176,7 +176,7 @@ public class DragonController : MonoBehaviour
         {
             if (joystick.position.y > 0.1f || joystick.position.y < -0.1f)
             {
-                if (isFlaying)
+                if (isFlying)
                 {
                     ModelAnimationController.DragonAimation = DragonAnimationController.AnimStates.fly;
                 }
@@ -184,7 +184,7 @@ public class DragonController : MonoBehaviour
                 {
                     ModelAnimationController.DragonAimation = DragonAnimationController.AnimStates.walk;
                 }
-                ModelAnimationController.ChnageAnimation();
+                ModelAnimationController.ChangeAnimation();
             }
 
             if (joystick.position.y > 0.4f && !JustOnceForTutorial && UserPrefs.currentLevel.Equals(0))
@@ -234,7 +234,7 @@ public class DragonController : MonoBehaviour
             {
                 FlyForce += 2;
             }
-            isFlaying = true;
+            isFlying = true;
             isLanding = false;
         }
         else if (CrossPlatformInputManager.GetAxis("Lift") < -0.5 && !isLanding)
@@ -357,12 +357,12 @@ public class DragonController : MonoBehaviour
 
     void constantFlyForce()
     {
-        if (CrossPlatformInputManager.GetAxis("Lift") == -1 && isFlaying && !isLanding)
+        if (CrossPlatformInputManager.GetAxis("Lift") == -1 && isFlying && !isLanding)
         {
             if (!isStable)
                 isStable = true;
         }
-        else if (!isFlaying && isLanding)
+        else if (!isFlying && isLanding)
         {
             FlyForce = 0;
         }
@@ -409,7 +409,7 @@ public class DragonController : MonoBehaviour
             transform.position = Vector3.MoveTowards(transform.position, targetToGrab.position, Time.deltaTime * 30);
             UtilityFunctions.lookAtTarget(transform, targetToGrab, 10);
             ModelAnimationController.DragonAimation = DragonAnimationController.AnimStates.fly;
-            ModelAnimationController.ChnageAnimation();
+            ModelAnimationController.ChangeAnimation();
             if (Vector3.Distance(transform.position, targetToGrab.position) < 20f&!isAttackAnimationPlayed)
             {
                 isAttackAnimationPlayed = true;
@@ -417,7 +417,7 @@ public class DragonController : MonoBehaviour
 
                 ModelAnimationController.resetAllstates();
                 ModelAnimationController.DragonAimation = DragonAnimationController.AnimStates.flyattack;
-                ModelAnimationController.ChnageAnimation();
+                ModelAnimationController.ChangeAnimation();
                 SingletonForScripts<CameraPositionController>.Instance.ResetCamera();
             }
             if (Vector3.Distance(transform.position, targetToGrab.position) < 8f)
@@ -455,7 +455,7 @@ public class DragonController : MonoBehaviour
                 return;
             }
 
-            if (!isFlaying && isLanding && !ModelAnimationController.DragonAnimatior.GetBool("landBreath"))
+            if (!isFlying && isLanding && !ModelAnimationController.DragonAnimatior.GetBool("landBreath"))
             {
                 characterWalk();
             }
@@ -482,17 +482,17 @@ public class DragonController : MonoBehaviour
         }
         if (other.gameObject.tag == "ground" || other.gameObject.tag == "CastleGround")
         {
-            if (isFlaying)
+            if (isFlying)
             {
                 if (ModelAnimationController.DragonAnimatior.GetBool("flyingDeath"))
                 {
                     ModelAnimationController.DragonAimation = DragonAnimationController.AnimStates.fallToGround;
-                    ModelAnimationController.ChnageAnimation();
+                    ModelAnimationController.ChangeAnimation();
                 }
                 else
                 {
                     IsOnGround = true;
-                    isFlaying = false;
+                    isFlying = false;
                     isLanding = true;
                     DragonModel.velocity = Vector3.zero;
                     transform.Rotate(Vector3.zero);
@@ -504,13 +504,13 @@ public class DragonController : MonoBehaviour
         }
         if (other.gameObject.tag == "mountain")
         {
-            isFlaying = false;
+            isFlying = false;
             isLanding = true;
         }
 
         if (other.gameObject.tag == "Water")
         {
-            isFlaying = true;
+            isFlying = true;
             isLanding = false;
             IsOnGround = false;
             FlyForce = 20;
@@ -528,7 +528,7 @@ public class DragonController : MonoBehaviour
 
         if (other.gameObject.tag == "mountain" || other.gameObject.tag == "Water")
         {
-            isFlaying = true;
+            isFlying = true;
             isLanding = false;
             IsOnGround = false;
             FlyForce = 20;
@@ -638,24 +638,24 @@ public class DragonController : MonoBehaviour
     void Animate()
     {
         ModelAnimationController.resetAllstates();
-        if (DragonModel.velocity.magnitude >= 1 && DragonModel.velocity.magnitude < GlideChangeValue && isFlaying && CrossPlatformInputManager.GetAxis("Lift") >= 0)
+        if (DragonModel.velocity.magnitude >= 1 && DragonModel.velocity.magnitude < GlideChangeValue && isFlying && CrossPlatformInputManager.GetAxis("Lift") >= 0)
         {
             ModelAnimationController.DragonAimation = DragonAnimationController.AnimStates.fly;
         }
-        else if (isFlaying && FlyForce > 0 && !isLanding)
+        else if (isFlying && FlyForce > 0 && !isLanding)
         {
             ModelAnimationController.DragonAimation = DragonAnimationController.AnimStates.takeoff;
         }
-        else if (!isFlaying && DragonModel.velocity.magnitude < 0.25f && isLanding)
+        else if (!isFlying && DragonModel.velocity.magnitude < 0.25f && isLanding)
         {
             ModelAnimationController.DragonAimation = DragonAnimationController.AnimStates.idle;
         }
-        else if (!isFlaying && DragonModel.velocity.magnitude > 0 && isLanding && !IsOnGround)
+        else if (!isFlying && DragonModel.velocity.magnitude > 0 && isLanding && !IsOnGround)
         {
             ModelAnimationController.DragonAimation = DragonAnimationController.AnimStates.walk;
         }
 
-        ModelAnimationController.ChnageAnimation();
+        ModelAnimationController.ChangeAnimation();
     }
 
     public void Die()
@@ -665,18 +665,18 @@ public class DragonController : MonoBehaviour
         {
             ModelAnimationController.DragonAimation = DragonAnimationController.AnimStates.landDeath;
             isDead = true;
-            ModelAnimationController.ChnageAnimation();
+            ModelAnimationController.ChangeAnimation();
         }
         else
         {
             ModelAnimationController.DragonAimation = DragonAnimationController.AnimStates.flyingDeath;
             DragonModel.useGravity = true;
             isDead = true;
-            ModelAnimationController.ChnageAnimation();
+            ModelAnimationController.ChangeAnimation();
         }
 
         GetComponentInChildren<AIDragonDetection>().DisableAIDetectionOnPlayerDeath();
-        eventhandler.DisbaleAttack();
+        eventhandler.DisableAttack();
 
         if (Variables.currentModeType == Variables.ModeType.CAREERMODE)
         {

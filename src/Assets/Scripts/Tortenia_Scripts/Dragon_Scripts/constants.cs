@@ -25,7 +25,7 @@ public class constants : MonoBehaviour
 
     public class ControllAxis
     {
-        public const string VertiacalAxis = "Vertical";
+        public const string VerticalAxis = "Vertical";
         public const string HorizontalAxis = "Horizontal";
         public const string LiftAxis = "Lift";
     }

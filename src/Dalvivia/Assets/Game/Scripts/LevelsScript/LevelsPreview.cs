@@ -170,7 +170,7 @@ public class LevelsPreview : MonoBehaviour
     {
         EnablePlayer(true);
         EnableAIMapDots();
-        StableDoorOpeneing();
+        StableDoorOpening();
     }
 
     /// <summary>
@@ -185,7 +185,7 @@ public class LevelsPreview : MonoBehaviour
         SwitchToPlay();
     }
 
-    private void StableDoorOpeneing()
+    private void StableDoorOpening()
     {
         SingeltonBase<GameManager>.Instance.ChangeState(GameManager.SoundState.DOOROPENING);
         for (int i = 0; i < stableDoors.Length; i++)

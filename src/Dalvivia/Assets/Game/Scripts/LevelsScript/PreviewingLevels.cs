@@ -80,7 +80,7 @@ public class PreviewingLevels : MonoBehaviour
 
     private Quaternion cameraDirection;
 
-    private Vector3 differnceSourceToDestination;
+    private Vector3 differenceSourceToDestination;
     private float originalFieldOfView;
 
     private float previewFieldOfView;
@@ -218,8 +218,8 @@ public class PreviewingLevels : MonoBehaviour
 
     private void CalculateCameraDirection()
     {
-        differnceSourceToDestination = targetPoint.position - mainCamera.transform.position;
-        cameraDirection = Quaternion.LookRotation(differnceSourceToDestination);
+        differenceSourceToDestination = targetPoint.position - mainCamera.transform.position;
+        cameraDirection = Quaternion.LookRotation(differenceSourceToDestination);
         mainCamera.transform.rotation = cameraDirection;
     }
 

@@ -117,14 +117,14 @@ public class TapControl : MonoBehaviour
         {
             DistanceBetweenPlayerAndTarget = Vector3.Distance(transform.position, hit.point);
 
-            if (FireBall && FirePosition && DistanceBetweenPlayerAndTarget <= DistanceToFire && !hit.transform.CompareTag("AvoidTouch") && dragonController.IsFlaying)
+            if (FireBall && FirePosition && DistanceBetweenPlayerAndTarget <= DistanceToFire && !hit.transform.CompareTag("AvoidTouch") && dragonController.IsFlying)
             {
 				
 
                 CoolDownTimer = coolDownValue;
 
                 dragonAnimationController.DragonAimation = DragonAnimationController.AnimStates.firebreath;
-                dragonAnimationController.ChnageAnimation();
+                dragonAnimationController.ChangeAnimation();
 
             }
 
