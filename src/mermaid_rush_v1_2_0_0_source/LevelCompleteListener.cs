@@ -9,7 +9,7 @@ public class LevelCompleteListener : MonoBehaviour {
 	public Button btn_retry;
 	Image[] Images;
 	Text[] Text;
-	FadeInOut obj;
+	FadeInOut fadeInOut;
 	//menu texts
 	public Text TimeText;
 	public Text MaxSpeed;
@@ -26,14 +26,14 @@ public class LevelCompleteListener : MonoBehaviour {
 
 	void Awake(){
 		refObj = GameObject.FindWithTag ("Manager").GetComponent<Refrences> ();
-		obj = GameObject.FindWithTag ("Manager").GetComponent<FadeInOut> ();
+		fadeInOut = GameObject.FindWithTag ("Manager").GetComponent<FadeInOut> ();
 		stars = GameObject.FindWithTag ("Manager").GetComponent<StarsPerLevel> ();
 		stars.ShowStars ();
 		
 		Images = GetComponentsInChildren <Image> ();
 		Text = GetComponentsInChildren<Text> ();
-		obj.CrossFade (Text, Images, 0, 0);
-		obj.CrossFade (Text, Images, 1, 1);
+		fadeInOut.CrossFade (Text, Images, 0, 0);
+		fadeInOut.CrossFade (Text, Images, 1, 1);
 	}
 	
 	void Start () {

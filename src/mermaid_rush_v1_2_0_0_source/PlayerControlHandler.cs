@@ -15,9 +15,9 @@ public class PlayerControlHandler : MonoBehaviour {
 		tapObj = GameObject.FindWithTag("Player").GetComponent<TapControl>();
 
 		if (UserPrefs.currentLevel == 1) {
-			GameObject joyStick = GameObject.Find ("Throttle");
-			joyStick.GetComponent<CanvasGroup>().alpha = 0f;
-			joyStick.SetActive(false);
+			GameObject throttle = GameObject.Find ("Throttle");
+			throttle.GetComponent<CanvasGroup>().alpha = 0f;
+			throttle.SetActive(false);
 		}
 	}
 	

@@ -69,7 +69,7 @@ public class EventHandler : MonoBehaviour
     private Image[] LoadingImages;
     private Text[] LoadingText;
     //FadeIn and FadeOut
-    private FadeInOut obj;
+    private FadeInOut fadeInOut;
 
     [HideInInspector]
     public Image[] Images;
@@ -88,7 +88,7 @@ public class EventHandler : MonoBehaviour
         LoadingImage.SetActive(true);  //FadeIN byme
         LoadingImages = LoadingImage.GetComponentsInChildren<Image>(); //FadeIN byme
         LoadingText = LoadingImage.GetComponentsInChildren<Text>();   //FadeIN byme
-        obj = GameObject.FindWithTag("Manager").GetComponent<FadeInOut>();   //FadeIN byme
+        fadeInOut = GameObject.FindWithTag("Manager").GetComponent<FadeInOut>();   //FadeIN byme
         hideEnemyHealthBar();
     }
 
@@ -99,7 +99,7 @@ public class EventHandler : MonoBehaviour
         Images = GetComponentsInChildren<Image>();  //FadeIN byme
         Text = GetComponentsInChildren<Text>();     //FadeIN byme
 
-        obj.CrossFade(Text, Images, 0.0f, 0.0f);    //FadeIN byme
+        fadeInOut.CrossFade(Text, Images, 0.0f, 0.0f);    //FadeIN byme
         refrencesObj = FindObjectOfType<Refrences>();
 
         player = GameObject.FindWithTag("Player");
@@ -249,13 +249,13 @@ public class EventHandler : MonoBehaviour
 
     void DisbaleAfterSec()
     {
-        obj.CrossFade(LoadingText, LoadingImages, 0.0f, 0.5f);  //FadeOut byme
+        fadeInOut.CrossFade(LoadingText, LoadingImages, 0.0f, 0.5f);  //FadeOut byme
         Destroy(LoadingImage, 0.6f);
     }
 
     public void OnPauseClick()
     {
-        obj.CrossFade(Text, Images, 0.0f, 0.5f);    //FadeOut byme
+        fadeInOut.CrossFade(Text, Images, 0.0f, 0.5f);    //FadeOut byme
         Time.timeScale = 0;
         SingeltonBase<GameManager>.Instance.ChangeState(GameManager.SoundState.BUTTONCLICKSOUND, GameManager.GameState.PAUSEMENU);
         SingeltonBase<AdsManager>.Instance.DisplayAd();
@@ -266,12 +266,12 @@ public class EventHandler : MonoBehaviour
     public void OnCameraBtnClick()
     {
         
-        int a = UserPrefs.currentCameraControl + 1;
-        if (a > 8 || a < 1)
+        int cameraControl = UserPrefs.currentCameraControl + 1;
+        if (cameraControl > 8 || cameraControl < 1)
         {
-            a = 1;
+            cameraControl = 1;
         }
-        UserPrefs.currentCameraControl = a;
+        UserPrefs.currentCameraControl = cameraControl;
         SingeltonBase<GameManager>.Instance.ChangeState(GameManager.SoundState.BUTTONCLICKSOUND);
         Camera.main.GetComponent<SmoothFollow>().SetCameraAngle();
 

@@ -191,9 +191,9 @@ public class MenuManager : SingeltonBase<MenuManager> {
 			case GameManager.GameState.GAMEPLAY:
 				break;
 			case GameManager.GameState.PLAYERSELECTIONMENU:
-				PlayerSelectionListener pch=GameObject.FindGameObjectWithTag ("PlayerSelectionMenu").GetComponentInChildren<PlayerSelectionListener>();
-				pch.SetStats (UserPrefs.playerID);
-				pch.UpdateCoins ();
+				PlayerSelectionListener playerSelection=GameObject.FindGameObjectWithTag ("PlayerSelectionMenu").GetComponentInChildren<PlayerSelectionListener>();
+				playerSelection.SetStats (UserPrefs.playerID);
+				playerSelection.UpdateCoins ();
 				break;
 			default:
 				break;
@@ -227,25 +227,25 @@ public class MenuManager : SingeltonBase<MenuManager> {
 	}
 
 	public void BackButtonHandling(){
-		GameObject tweetPopUpView = GameObject.FindWithTag ("LevelThankyou");
-		if (tweetPopUpView != null) {
-			Destroy (tweetPopUpView);
+		GameObject popUpView = GameObject.FindWithTag ("LevelThankyou");
+		if (popUpView != null) {
+			Destroy (popUpView);
 			return;
 		} 
 
 		switch (GameManager.Instance.GetCurrentGameState ()) {
 		
 		case GameManager.GameState.LEVELSETTINGS:
-			tweetPopUpView = GameObject.FindWithTag ("LevelSettings");
-			if (tweetPopUpView != null) {
-				Destroy (tweetPopUpView);
+			popUpView = GameObject.FindWithTag ("LevelSettings");
+			if (popUpView != null) {
+				Destroy (popUpView);
 				GameManager.Instance.ChangeState (GameManager.SoundState.BUTTONCLICKSOUND, GameManager.Instance.GetPreviousGameState ());
 			}
 			break;
 		case GameManager.GameState.OUTOFCOINS:
-			tweetPopUpView = GameObject.FindWithTag ("LevelOutOfCoins");
-			if (tweetPopUpView != null) {
-				Destroy (tweetPopUpView);
+			popUpView = GameObject.FindWithTag ("LevelOutOfCoins");
+			if (popUpView != null) {
+				Destroy (popUpView);
 				GameManager.Instance.ChangeState (GameManager.SoundState.BUTTONCLICKSOUND, GameManager.Instance.GetPreviousGameState ());
 			} 
 			break;

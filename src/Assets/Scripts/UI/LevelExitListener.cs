@@ -8,7 +8,7 @@ public class LevelExitListener : MonoBehaviour
     Scrollbar TiltSensitivityBar;
     Image[] Images;
     Text[] Text;
-    FadeInOut obj;
+    FadeInOut fadeInOut;
     EventHandler handle;
     public Text ObjectiveText;
     GameObject btnMusic;
@@ -21,9 +21,9 @@ public class LevelExitListener : MonoBehaviour
 		handle = GameObject.FindWithTag("Hud").GetComponent<EventHandler>();
         Images = GetComponentsInChildren<Image>();
         Text = GetComponentsInChildren<Text>();
-        obj = GameObject.FindWithTag("Manager").GetComponent<FadeInOut>();
-        obj.CrossFade(Text, Images, 0.0f, 0.0f);
-        obj.CrossFade(Text, Images, 1.0f, 0.5f);
+        fadeInOut = GameObject.FindWithTag("Manager").GetComponent<FadeInOut>();
+        fadeInOut.CrossFade(Text, Images, 0.0f, 0.0f);
+        fadeInOut.CrossFade(Text, Images, 1.0f, 0.5f);
         TiltSensitivityBar = gameObject.GetComponentInChildren<Scrollbar>();
         btnMusic = GameObject.FindWithTag("btnMusic");
         btnSound = GameObject.FindWithTag("btnSound");
@@ -172,7 +172,7 @@ public class LevelExitListener : MonoBehaviour
         {
             SingeltonBase<SoundManager>.Instance.MuteMusic();
         }
-        obj.CrossFade(Text, Images, 1.0f, 0.5f);
+        fadeInOut.CrossFade(Text, Images, 1.0f, 0.5f);
         Time.timeScale = 1;
         SingeltonBase<AdsManager>.Instance.ShowMopubAdOnLevelEnd();
             SingeltonBase<GameManager>.Instance.ChangeState(GameManager.SoundState.BUTTONCLICKSOUND,GameManager.GameState.MAINMENU);

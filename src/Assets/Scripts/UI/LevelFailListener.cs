@@ -6,18 +6,18 @@ public class LevelFailListener : MonoBehaviour {
     GameObject manager;
     Image[] Images;
     Text[] Text;
-    FadeInOut obj;
+    FadeInOut fadeInOut;
 	Refrences refObj;
 
 
     void Awake()
     {
 		refObj = GameObject.FindWithTag("Manager").GetComponent<Refrences>();
-        obj = GameObject.FindWithTag("Manager").GetComponent<FadeInOut>();
+        fadeInOut = GameObject.FindWithTag("Manager").GetComponent<FadeInOut>();
         Images = GetComponentsInChildren<Image>();
         Text = GetComponentsInChildren<Text>();
-        obj.CrossFade(Text, Images, 0.0f, 0.0f);
-        obj.CrossFade(Text, Images, 1.0f,1.0f);
+        fadeInOut.CrossFade(Text, Images, 0.0f, 0.0f);
+        fadeInOut.CrossFade(Text, Images, 1.0f,1.0f);
 		refObj.ShowHudAndControls(false,0.0f);
     }
 

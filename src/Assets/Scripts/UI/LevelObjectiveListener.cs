@@ -8,12 +8,12 @@ public class LevelObjectiveListener : MonoBehaviour
     Image[] Images;
     Text[] Text;
     MainMenuListener mainMenu;
-    FadeInOut obj;
+    FadeInOut fadeInOut;
     public Animator PanelAnimator;
 
     void Awake()
     {
-        obj = GameObject.FindWithTag("Referrer").GetComponent<FadeInOut>();
+        fadeInOut = GameObject.FindWithTag("Referrer").GetComponent<FadeInOut>();
         mainMenu = GameObject.FindWithTag("MainMenu").GetComponent<MainMenuListener>();
         Images = GetComponentsInChildren<Image>();
         Text = GetComponentsInChildren<Text>();
@@ -34,8 +34,8 @@ public class LevelObjectiveListener : MonoBehaviour
         Variables.currentModeType = Variables.ModeType.CAREERMODE;
         GameObject.FindGameObjectWithTag("MainMenu").GetComponent<LevelSelectionMenuListener>().glowImage.enabled = false;
         SingeltonBase<MenuManager>.Instance.SwitchNextMenu();
-        obj.CrossFade(Text, Images, 0.0f, 0.5f);
-        obj.CrossFade(mainMenu.Text, mainMenu.Images, 0.0f, 0.5f);
+        fadeInOut.CrossFade(Text, Images, 0.0f, 0.5f);
+        fadeInOut.CrossFade(mainMenu.Text, mainMenu.Images, 0.0f, 0.5f);
         Destroy(this.gameObject, 1.0f);
     }
 

@@ -13,7 +13,7 @@ public class MainMenuListener : MonoBehaviour
 
     [HideInInspector]
     public Text[] Text;
-    FadeInOut obj;
+    FadeInOut fadeInOut;
    public Image[] BrightStarsForAllLevels;
     public Image freemode_lock_image;
 
@@ -39,9 +39,9 @@ public class MainMenuListener : MonoBehaviour
 
         Images = GetComponentsInChildren<Image>();
         Text= GetComponentsInChildren<Text>();
-        obj = GameObject.FindWithTag("Referrer").GetComponent<FadeInOut>();
-        obj.CrossFade(Text, Images, 0.0f, 0.0f);
-        obj.CrossFade(Text, Images, 1.0f, 0.0f);
+        fadeInOut = GameObject.FindWithTag("Referrer").GetComponent<FadeInOut>();
+        fadeInOut.CrossFade(Text, Images, 0.0f, 0.0f);
+        fadeInOut.CrossFade(Text, Images, 1.0f, 0.0f);
 
         if (UserPrefs.unlockLevelsArrays[0] > 6)
         {
@@ -123,7 +123,7 @@ public class MainMenuListener : MonoBehaviour
         SingeltonBase<GameManager>.Instance.ChangeState(GameManager.SoundState.NONE);
         SingeltonBase<MenuManager>.Instance.SwitchPreviousMenu();
 
-        obj.CrossFade(Text, Images, 0.0f, 0.5f);
+        fadeInOut.CrossFade(Text, Images, 0.0f, 0.5f);
     }
 
 	public void onSettingsBtnClick()

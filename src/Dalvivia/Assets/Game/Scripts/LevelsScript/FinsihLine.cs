@@ -8,7 +8,7 @@ public class FinsihLine : MonoBehaviour
     private Refrences RefObj;
     private Vector3 FinsihLinePosition;
 
-    private FadeInOut obj;
+    private FadeInOut fadeInOut;
     private EventHandler handle;
     private LevelsPreview previewObj;
 
@@ -19,7 +19,7 @@ public class FinsihLine : MonoBehaviour
         RefObj = GameObject.FindWithTag("Manager").GetComponent<Refrences>();
 
         previewObj = GameObject.FindWithTag("Manager").GetComponent<LevelsPreview>();
-        obj = GameObject.FindWithTag("Manager").GetComponent<FadeInOut>();
+        fadeInOut = GameObject.FindWithTag("Manager").GetComponent<FadeInOut>();
         handle = GameObject.FindWithTag("Hud").GetComponent<EventHandler>();
     }
 
@@ -53,7 +53,7 @@ public class FinsihLine : MonoBehaviour
         {
             GameOverObj.LevelFail();
         }
-        obj.CrossFade(handle.Text, handle.Images, 0f, 0.5f);
+        fadeInOut.CrossFade(handle.Text, handle.Images, 0f, 0.5f);
     }
 
     private void WinningEffect()

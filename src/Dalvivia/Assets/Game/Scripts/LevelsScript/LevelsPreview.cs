@@ -39,7 +39,7 @@ public class LevelsPreview : MonoBehaviour
 
     private int CurrentLevel;
 
-    private FadeInOut Obj;
+    private FadeInOut fadeInOut;
     private EventHandler handle;
     private MovementEffect StatsWindows;
 
@@ -47,7 +47,7 @@ public class LevelsPreview : MonoBehaviour
     {
         handle = GameObject.FindWithTag("Hud").GetComponent<EventHandler>();
         StatsWindows = handle.gameObject.transform.FindChild("TopLeft").FindChild("Stats").GetComponentInParent<MovementEffect>();
-        Obj = gameObject.GetComponent<FadeInOut>();
+        fadeInOut = gameObject.GetComponent<FadeInOut>();
         CountDownText.text = string.Empty;
         timer = 3f;
         index = 0;
@@ -155,7 +155,7 @@ public class LevelsPreview : MonoBehaviour
         SingeltonBase<GameManager>.Instance.ChangeState(GameManager.SoundState.ONE);
         CountDownText.text = "1";
         yield return new WaitForSeconds(1f);
-        Obj.CrossFade(handle.Text, handle.Images, 1f, 1f);
+        fadeInOut.CrossFade(handle.Text, handle.Images, 1f, 1f);
         CountDownText.GetComponent<Animator>().SetTrigger("PlayOnce");
         
         SingeltonBase<GameManager>.Instance.ChangeState(GameManager.SoundState.GOSOUND);

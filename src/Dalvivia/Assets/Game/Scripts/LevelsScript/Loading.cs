@@ -5,7 +5,7 @@ public class Loading : MonoBehaviour
 {
     private Image[] Images;
     private Text[] Text;
-    private FadeInOut obj;
+    private FadeInOut fadeInOut;
 
     [SerializeField]
     private Image AdsImage;
@@ -14,11 +14,11 @@ public class Loading : MonoBehaviour
     {
         if (Application.loadedLevel == 1 || Application.loadedLevel == 2)
         {
-            obj = GameObject.FindWithTag("Referrer").GetComponent<FadeInOut>();
+            fadeInOut = GameObject.FindWithTag("Referrer").GetComponent<FadeInOut>();
             Images = GetComponentsInChildren<Image>();
             Text = GetComponentsInChildren<Text>();
-            obj.CrossFade(Text, Images, 0f, 0f);
-            obj.CrossFade(Text, Images, 1f, 0.4f);
+            fadeInOut.CrossFade(Text, Images, 0f, 0f);
+            fadeInOut.CrossFade(Text, Images, 1f, 0.4f);
         }
         if(UserPrefs.isIgnoreAds)
         {

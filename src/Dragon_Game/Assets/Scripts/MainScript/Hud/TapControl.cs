@@ -28,7 +28,7 @@ public class TapControl : MonoBehaviour
 
 	
     PreviewingLevels previewingLevels;
-    Rect isInMotionStartingArea;
+    Rect motionStartingArea;
 
     public Transform firePos;
 
@@ -41,7 +41,7 @@ public class TapControl : MonoBehaviour
 	
     void Awake()
     {
-        isInMotionStartingArea = new Rect(0, 0, (Screen.width/4) + 50, (Screen.height/4) + 50);
+        motionStartingArea = new Rect(0, 0, (Screen.width/4) + 50, (Screen.height/4) + 50);
         CoolDownTimer = 0;
         coolDownValue = 0;
         AnyButtonPress = false;
@@ -49,7 +49,7 @@ public class TapControl : MonoBehaviour
 
         doubleClickStart = 0.0f;
 
-        isInMotionStartingArea = new Rect(20, 20, (Screen.width / 4) + 50, (Screen.height / 4) + 50);
+        motionStartingArea = new Rect(20, 20, (Screen.width / 4) + 50, (Screen.height / 4) + 50);
 
 		
         if (Variables.currentModeType == Variables.ModeType.CAREERMODE)
@@ -85,7 +85,7 @@ public class TapControl : MonoBehaviour
         }
 			
         CoolDownTimer -= Time.deltaTime;
-        if (Input.GetMouseButtonDown(0) && !dragonController.isGrabbingTarget && !AnyButtonPress && !isInMotionStartingArea.Contains(Input.mousePosition))
+        if (Input.GetMouseButtonDown(0) && !dragonController.isGrabbingTarget && !AnyButtonPress && !motionStartingArea.Contains(Input.mousePosition))
         {
             if (Time.time - doubleClickStart <= doubleClickInterval) // Double Click
             {
