@@ -37,14 +37,14 @@ public class PlayerControlHandler : MonoBehaviour {
 	public void OnValueChanged ()
 	{
 			
-		if (UserPrefs.currentLevel == 0 && FlyBar.value > 0.8f && justOnce && (int)Variables.currentModeType == 0) {
+		if (UserPrefs.currentLevel == 0 && FlyBar.value > 0.8f && justOnce && Variables.currentModeType == Variables.ModeType.CAREERMODE) {
 			justOnce = false;
 			previewingLevels.FlyPopup.SetActive(false);			
 			previewingLevels.PointingFinger.GetComponent<UnityEngine.UI.Image>().enabled = false;
 			Invoke("ShowJoystickPopUpNow", 1);
 		}
 
-		if (UserPrefs.currentLevel == 1 && FlyBar.value < 0.3f && justOnce && (int)Variables.currentModeType == 0) {
+		if (UserPrefs.currentLevel == 1 && FlyBar.value < 0.3f && justOnce && Variables.currentModeType == Variables.ModeType.CAREERMODE) {
 		}
 	}
 

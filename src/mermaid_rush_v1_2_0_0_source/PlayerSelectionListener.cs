@@ -130,13 +130,13 @@ public class PlayerSelectionListener : MonoBehaviour {
 
 		for (int i = 1; i<=10; i++) 
 		{
-			GameObject wolfAttack=attackBarPanel.transform.Find ("WolfAttackbar_" + i.ToString()).gameObject as GameObject;
+			GameObject wolfAttack=attackBarPanel.transform.Find ("WolfAttackbar_" + i.ToString()).gameObject;
 			wolfAttack.GetComponent<Image>().sprite=references.GetSprite("disable");
 		}
 
 		for (int i = 1; i<=10; i++) 
 		{
-			GameObject wolfHealth=healthBarPanel.transform.Find ("WolfHealthbar_" + i.ToString()).gameObject as GameObject;
+			GameObject wolfHealth=healthBarPanel.transform.Find ("WolfHealthbar_" + i.ToString()).gameObject;
 			wolfHealth.GetComponent<Image>().sprite=references.GetSprite("disable");
 		}
 	}

@@ -91,14 +91,12 @@ public class QuestCompleteListener : MonoBehaviour {
 	void ShowFacebook()
 	{
 		UserPrefs.isFbFan=true;
-		string url="http://www.facebook.com/examplegamestudio";
-		Application.OpenURL(url);
+		Application.OpenURL("http://www.facebook.com/examplegamestudio");
 	}
 	void ShowTwitter()
 	{
 		UserPrefs.isTwitterAnnouncer=true;
-		string url="http://www.twitter.com/Brilaro";
-		Application.OpenURL(url);
+		Application.OpenURL("http://www.twitter.com/Brilaro");
 	}
 	
 }

@@ -134,7 +134,7 @@ public class MenuManager : SingeltonBase<MenuManager> {
     }
 
 	public void ChangeState(){
-		GameManager.GameState storeGameState = (GameManager.GameState)(int)Enum.Parse(typeof(GameManager.GameState),MenusArray [currentMenu].name.ToUpper());
+		GameManager.GameState storeGameState = (GameManager.GameState)Enum.Parse(typeof(GameManager.GameState),MenusArray [currentMenu].name.ToUpper());
 
 		switch(storeGameState){
 		

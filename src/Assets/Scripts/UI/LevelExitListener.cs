@@ -217,14 +217,12 @@ public class LevelExitListener : MonoBehaviour
         if (UserPrefs.isSound)
         {
             UserPrefs.isSound = false;
-            Sprite tempImage = references.GetSprite("sound-off");
-            btnSound.GetComponent<Image>().sprite = tempImage;
+            btnSound.GetComponent<Image>().sprite = references.GetSprite("sound-off");
         }
         else
         {
             UserPrefs.isSound = true;
-            Sprite tempImage = references.GetSprite("sound-on");
-            btnSound.GetComponent<Image>().sprite = tempImage;
+            btnSound.GetComponent<Image>().sprite = references.GetSprite("sound-on");
         }
         UserPrefs.Save();
     }

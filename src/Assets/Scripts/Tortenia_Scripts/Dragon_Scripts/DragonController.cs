@@ -589,7 +589,6 @@ public class DragonController : MonoBehaviour
     void characterWalk()
     {
         transform.Rotate(0f, joystick.position.x * rotateSpeed, 0f);
-        Vector3 forward = transform.TransformDirection(Vector3.forward);
         float verticalAxis = speed * joystick.position.y;
         DragonModel.AddRelativeForce(Vector3.forward * verticalAxis * ForwardForce * DragonModel.mass /8);
     }

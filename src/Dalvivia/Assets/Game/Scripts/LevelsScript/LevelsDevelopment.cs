@@ -23,11 +23,11 @@ public class LevelsDevelopment : MonoBehaviour
         // If the level is for Free Mode then
         if (Variables.currentModeType == Variables.ModeType.FREEMODE)
         {
-            CurrentLevelData = Instantiate(FreeModeData, Vector3.zero, Quaternion.identity) as GameObject;
+            CurrentLevelData = Instantiate(FreeModeData, Vector3.zero, Quaternion.identity);
         }
         else
         {
-            CurrentLevelData = Instantiate(AllLevelsData[UserPrefs.currentLevel], Vector3.zero, Quaternion.identity) as GameObject;
+            CurrentLevelData = Instantiate(AllLevelsData[UserPrefs.currentLevel], Vector3.zero, Quaternion.identity);
         }
     }
 }

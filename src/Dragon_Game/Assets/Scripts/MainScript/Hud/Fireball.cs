@@ -111,7 +111,7 @@ public class FireballObject : MonoBehaviour
             Instantiate(Resources.Load("Effects/Explosion"), transform.position, Quaternion.identity);
 
             GameObject BlackGroundObj = (GameObject)Resources.Load("Effects/BlackGroundEffect");
-            GameObject BackGroundObject = (GameObject)Instantiate(BlackGroundObj, transform.position, BlackGroundObj.transform.rotation);
+            Instantiate(BlackGroundObj, transform.position, BlackGroundObj.transform.rotation);
 
 
             if (collision.gameObject.name.Contains("Rock") || collision.gameObject.CompareTag("mountain"))

@@ -225,7 +225,7 @@ public class TapControl : MonoBehaviour
             SingeltonBase<GameManager>.Instance.ChangeState(GameManager.SoundState.FIREBALLSOUND);
 
 
-            TempObj = (GameObject)Instantiate(FireBall, FirePosition.position, Quaternion.identity);
+            TempObj = Instantiate(FireBall, FirePosition.position, Quaternion.identity);
             TempObj.GetComponent<FireballObject>().TargetPosition = hit.point;
         }
 
@@ -246,7 +246,7 @@ public class TapControl : MonoBehaviour
             SingeltonBase<GameManager>.Instance.ChangeState(GameManager.SoundState.FIREBALLSOUND);
 
 
-            TempObj = (GameObject)Instantiate(FireBall, FirePosition.position, Quaternion.identity);
+            TempObj = Instantiate(FireBall, FirePosition.position, Quaternion.identity);
             TempObj.GetComponent<FireballObject>().TargetPosition = firePos.position;
         }
 
