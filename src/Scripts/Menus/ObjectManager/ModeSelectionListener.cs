@@ -122,7 +122,7 @@ public class ModeSelectionListener : MonoBehaviour {
     {
         SocialManager socialManager = GameObject.FindWithTag("SocialManager").GetComponent<SocialManager>();
 
-        if (socialManager.TwitterIsLogedIn())
+        if (socialManager.TwitterIsLoggedIn())
         {
             if (!GameObject.FindWithTag("TweetPopup"))
             {

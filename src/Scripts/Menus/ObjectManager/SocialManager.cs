@@ -3,7 +3,7 @@ using UnityEngine;
 // On the object tagged SocialManager: the Twitter login.
 public class SocialManager : MonoBehaviour {
 
-	public bool TwitterIsLogedIn ()
+	public bool TwitterIsLoggedIn ()
 	{
 		return Twitter.TwitterService.IsLoggedIn ();
 	}
